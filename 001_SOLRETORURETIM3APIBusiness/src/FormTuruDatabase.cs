@@ -1,0 +1,35 @@
+using SOLRETOR.URETIM3.API.Core.Entity;
+using SOLRETOR.URETIM3.API.Core.MsSQL;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace SOLRETOR.URETIM3.API.Business
+{
+    public class FormTuruDatabase : DatabaseBaseUretim
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public FormTuruDatabase(string database)
+            : base(database)
+        {
+
+        }
+
+
+        /// <summary>
+        /// Returns the FormTuru rows that pass the IsDeleted filter, with no ordering applied.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public List<FormTuru> ToList()
+        {
+
+
+            return Database
+                .GetTable<FormTuru>()
+                .Select()
+                  .Where(nameof(FormTuru.IsDeleted), new DbParameter(nameof(FormTuru.IsDeleted), true))
+                .ToList();
+
+        }
+
+    }
+}

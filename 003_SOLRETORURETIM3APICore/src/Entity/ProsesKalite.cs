@@ -1,0 +1,63 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace SOLRETOR.URETIM3.API.Core.Entity
+{
+    /// <summary>
+    /// Stored in KONTROLTIPI. Keep the existing numbers fixed, because saved form fields refer to
+    /// them.
+    /// </summary>
+    public enum ProsesKaliteFormAlanKontroltipi
+    {
+        Hiçbiri = 0,
+        Metin = 1,
+        Tamsayı = 2,
+        Ondalıklısayı = 3,
+        Boolean = 4,
+        SeçimKutusu = 5,
+        Liste = 6,
+        Tarih = 7,
+        Zaman = 8,
+        Fotograf = 9,
+        Sıkılıkmomenti = 10,
+        Akislabmomenti = 11,
+        Multi = 12
+    }
+
+    /// <summary>
+    /// Stored in VALIDASYONTIPI. Renumbering would change the meaning of rows already saved.
+    /// </summary>
+    public enum ProsesKaliteFormAlanValidasyontipi
+    {
+        Hiçbiri = 0,
+        Zorunlu = 1,
+        Kontrol = 2
+
+
+    }
+
+    [Table("PROSESKALITEFORMALAN")]
+    public class ProsesKaliteFormAlan
+    {
+        [Key]
+        [AutoIncrement]
+        [Column("ID")]
+        public int Id { get; set; }
+        [Column("FORMID")]
+        public int FormId { get; set; }
+        [Column("ETIKET")]
+        public string Etiket { get; set; }
+        [Column("KONTROLTIPI")]
+        public ProsesKaliteFormAlanKontroltipi KontrolTipi { get; set; }
+        [Column("VALIDASYONTIPI")]
+        public ProsesKaliteFormAlanValidasyontipi ValidasyonTipi { get; set; }
+        /// <summary>
+        /// Free text with no format fixed by this type.
+        /// </summary>
+        [Column("VALIDASYONDATA")]
+        public string ValidasyonData { get; set; }
+
+
+    }
+}

@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+namespace SOLRETOR.URETIM3.API.Core.MsSQL
+{
+
+    // SQL sorgusu hazırlamak için kullanılan query builder sınıfı
+    public class QueryBuilder<TEntity> where TEntity : class, new()
+    {
+        private readonly Annotations<TEntity> _annotated;
+
+        public QueryBuilder()
+        {
+            _annotated = new Annotations<TEntity>();
+        }
+
+        public string CreateSelectQuery()
+        {
+            // Each column is aliased to its property name, as in "[col] AS [Prop]", so result
+            // columns line up with entity properties.
+            var columnsEnumarable = _annotated.GetColumns().Select(c => "[" + c.SqlName + "] AS [" + c.CSharpName + "]");
+            // WITH(NOLOCK) lets the select read uncommitted rows without waiting on locks.
+            return "SELECT " + string.Join(", ", columnsEnumarable) + " FROM " + _annotated.GetTableName() + " WITH(NOLOCK)";
+        }
+
+        public string CreateInsertQuery()
+        {
+            var _annotated = new Annotations<TEntity>();
+            var mySqlCommand = "INSERT INTO {0} ({1}) VALUES ({2})";
+            var tableName = _annotated.GetTableName();
+            var columnN = new List<string>();
+            var columnNP = new List<string>();
+
+            // Belirlenen script sorgusuna göre Column noktaları değiştirmek için aldığımız column sınıflarını düzenledik.
+            foreach (var column in _annotated.GetColumns())
+            {
+                // Key and auto-increment columns are left out. Each value is expected under the
+                // parameter name "@" plus SqlName.
+                if (!column.IsKey && !column.IsAutoIncrement)
+                {
+                    columnN.Add("[" + column.SqlName + "]");
+                    columnNP.Add("@" + column.SqlName);
+                }
+            }
+
+            var columnNames = string.Join(", ", columnN);
+            var columnNamesWithP = string.Join(", ", columnNP);
+
+            var sqlCommand = string.Format(mySqlCommand, tableName, columnNames, columnNamesWithP);
+            return sqlCommand;
+        }
+
+        public string CreateInsertQueryWithOutputId()
+        {
+            var _annotated = new Annotations<TEntity>();
+            // The format arguments are the table, the column list, the parameter list, and then
+            // the output column as {3}.
+            var sqlCommand = "INSERT INTO {0} ({1}) OUTPUT (INSERTED.{3}) VALUES ({2})";
+            var tableName = _annotated.GetTableName();
+            var columnN = new List<string>();
+            var columnNP = new List<string>();
+            string others = string.Empty;
+
+            foreach (var column in _annotated.GetColumns())
+            {
+                // A column qualifies if it is a key or its SQL or C# name ends in "Id"
+                // (case-sensitive). The last match in column order wins. With a key Id followed by
+                // BirimId, the statement outputs INSERTED.BirimId.
+                if ((column.IsKey || Regex.IsMatch(column.SqlName, "Id$")) || Regex.IsMatch(column.CSharpName, "Id$"))
+                {
+                    others = column.SqlName;
+                }
+                if (!column.IsKey && !column.IsAutoIncrement)
+                {
+                    columnN.Add("[" + column.SqlName + "]");
+                    columnNP.Add("@" + column.SqlName);
+                }
+            }
+            // If no column qualified, this throws so the OUTPUT clause is never empty.
+            if (others == string.Empty)
+                throw new RMESWebApiException(tableName + " table null key column!");
+
+            var columnNames = string.Join(", ", columnN);
+            var columnNamesWithP = string.Join(", ", columnNP);
+            var sqlCommand2 = string.Format(sqlCommand, tableName, columnNames, columnNamesWithP, others);
+            return sqlCommand2;
+        }
+    }
+}
