@@ -1,4 +1,3 @@
-using SOLRETOR.URETIM3.API.DataAccess.LOGO;
 using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
 

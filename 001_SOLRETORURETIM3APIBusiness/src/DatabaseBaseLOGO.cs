@@ -1,4 +1,3 @@
-using SOLRETOR.URETIM3.API.XLabel;
 using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
 
@@ -6,6 +5,9 @@ namespace SOLRETOR.URETIM3.API.Business
 {
     public class DatabaseBaseLOGO: DatabaseBase
     {
+        public DatabaseBaseLOGO() : base(LOGO_CS)
+        {
+        }
 
         /// <summary>
         /// Pads on the left to three digits: 7 gives "007" and 12 gives "012". Numbers of 1000 or

@@ -6,6 +6,23 @@ namespace SOLRETOR.URETIM3.API.Business
     {
         public readonly string UretimCalismaVeritabani;
 
+        /// <summary>
+        /// Opens the master catalog of SOLRETORUretim3_CS.
+        /// </summary>
+        public DatabaseBaseUretim() : base(SOLRETORUretim3_CS)
+        {
+            UretimCalismaVeritabani = MasterUretimVeritabani;
+        }
+
+        /// <summary>
+        /// Opens the work catalog of that name on the master connection's server.
+        /// </summary>
+        public DatabaseBaseUretim(string database) : base(SOLRETORUretim3_CS)
+        {
+            UretimCalismaVeritabani = database;
+            ChangeDatabase(database);
+        }
+
         //genel kısımlar için
         public static string MasterUretimVeritabani
         {

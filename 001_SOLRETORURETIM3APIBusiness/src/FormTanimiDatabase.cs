@@ -28,7 +28,7 @@ namespace SOLRETOR.URETIM3.API.Business
             var data = Database
               .GetTable<FormTanimi>()
               .Select()
-              .Where(nameof(FormTanimi.IsDeleted), new DbParameter(nameof(FormTanimi.IsDeleted), true))
+              .Where(nameof(FormTanimi.IsDeleted) + " = @" + nameof(FormTanimi.IsDeleted), new DbParameter(nameof(FormTanimi.IsDeleted), false))
               .ToList();
 
             // Links each form by TurId; forms whose type is not in the loaded list get null.
@@ -50,8 +50,8 @@ namespace SOLRETOR.URETIM3.API.Business
             var data = Database
                 .GetTable<FormTanimi>()
                 .Select()
-                .Where(nameof(FormTanimi.TurId), new DbParameter(nameof(FormTanimi.TurId), formTuruId))
-                .Where(nameof(FormTanimi.IsDeleted), new DbParameter(nameof(FormTanimi.IsDeleted), true))
+                .Where("TURREF = @" + nameof(FormTanimi.TurId), new DbParameter(nameof(FormTanimi.TurId), formTuruId))
+                .Where(nameof(FormTanimi.IsDeleted) + " = @" + nameof(FormTanimi.IsDeleted), new DbParameter(nameof(FormTanimi.IsDeleted), false))
                 .ToList();
 
             data.ForEach(v => { v.FormTuru = FormTurleri.FirstOrDefault(c => c.Id == v.TurId); });

@@ -16,7 +16,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
 
         /// <summary>
-        /// Returns the FormTuru rows that pass the IsDeleted filter, with no ordering applied.
+        /// Returns the FormTuru rows that are not deleted, with no ordering applied.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<FormTuru> ToList()
@@ -26,7 +26,7 @@ namespace SOLRETOR.URETIM3.API.Business
             return Database
                 .GetTable<FormTuru>()
                 .Select()
-                  .Where(nameof(FormTuru.IsDeleted), new DbParameter(nameof(FormTuru.IsDeleted), true))
+                  .Where(nameof(FormTuru.IsDeleted) + " = @" + nameof(FormTuru.IsDeleted), new DbParameter(nameof(FormTuru.IsDeleted), false))
                 .ToList();
 
         }

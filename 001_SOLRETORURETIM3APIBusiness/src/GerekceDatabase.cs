@@ -28,7 +28,7 @@ namespace SOLRETOR.URETIM3.API.Business
             var data = Database
                .GetTable<Gerekce>()
                .Select()
-               .Where(nameof(Gerekce.IsDeleted), new DbParameter(nameof(Gerekce.IsDeleted), true))
+               .Where(nameof(Gerekce.IsDeleted) + " = @" + nameof(Gerekce.IsDeleted), new DbParameter(nameof(Gerekce.IsDeleted), false))
                .ToList();
 
 
@@ -63,8 +63,8 @@ namespace SOLRETOR.URETIM3.API.Business
             var data = Database
               .GetTable<Gerekce>()
               .Select()
-              .Where(nameof(Gerekce.Islem), new DbParameter(nameof(Gerekce.Islem), islem))
-              .Where(nameof(Gerekce.IsDeleted), new DbParameter(nameof(Gerekce.IsDeleted), true))
+              .Where("ISLEM = @" + nameof(Gerekce.Islem), new DbParameter(nameof(Gerekce.Islem), islem))
+              .Where(nameof(Gerekce.IsDeleted) + " = @" + nameof(Gerekce.IsDeleted), new DbParameter(nameof(Gerekce.IsDeleted), false))
               .ToList();
 
 

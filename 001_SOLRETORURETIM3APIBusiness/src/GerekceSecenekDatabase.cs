@@ -25,7 +25,7 @@ namespace SOLRETOR.URETIM3.API.Business
             return Database
                  .GetTable<GerekceSecenek>()
                  .Select()
-                 .Where(nameof(Gerekce.IsDeleted), new DbParameter(nameof(Gerekce.IsDeleted), true)).ToList();
+                 .Where(nameof(Gerekce.IsDeleted) + " = @" + nameof(Gerekce.IsDeleted), new DbParameter(nameof(Gerekce.IsDeleted), false)).ToList();
         }
 
 

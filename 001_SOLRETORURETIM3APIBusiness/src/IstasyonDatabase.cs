@@ -1,6 +1,5 @@
 using SOLRETOR.URETIM3.API.Core.Entity;
 using SOLRETOR.URETIM3.API.Core.Models;
-using SOLRETOR.URETIM3.API.DataAccess.MicroORM;
 using System.Collections.Generic;
 using System.Linq;
 using MsSQL = SOLRETOR.URETIM3.API.Core.MsSQL;
@@ -131,15 +130,15 @@ namespace SOLRETOR.URETIM3.API.Business
                 var izinliDurumlar = new List<int>();
 
                 if (durumlar.Value.HasFlag(OperasyonDurumuFlag.BaslamadiVeya))
-                    izinliDurumlar.Add((int)OperasyonDurumu.BASLAMADI);
-                if (durumlar.Value.HasFlag(OperasyonDurumuFlag.DevamEdiyor))
-                    izinliDurumlar.Add((int)OperasyonDurumu.DEVAMEDIYOR);
+                    izinliDurumlar.Add((int)OperasyonDurumu.Basit);
+                if (durumlar.Value.HasFlag(OperasyonDurumuFlag.Basladi))
+                    izinliDurumlar.Add((int)OperasyonDurumu.Baslatildi);
                 if (durumlar.Value.HasFlag(OperasyonDurumuFlag.Durduruldu))
-                    izinliDurumlar.Add((int)OperasyonDurumu.DURDURULDU);
+                    izinliDurumlar.Add((int)OperasyonDurumu.Durduruldu);
                 if (durumlar.Value.HasFlag(OperasyonDurumuFlag.Beklemede))
-                    izinliDurumlar.Add((int)OperasyonDurumu.BEKLEMEDE);
+                    izinliDurumlar.Add((int)OperasyonDurumu.Beklemede);
                 if (durumlar.Value.HasFlag(OperasyonDurumuFlag.Tamamlandi))
-                    izinliDurumlar.Add((int)OperasyonDurumu.TAMAMLANDI);
+                    izinliDurumlar.Add((int)OperasyonDurumu.Tamamlandi);
 
                 if (izinliDurumlar.Count > 0)
                 {

@@ -1,6 +1,5 @@
 using SOLRETOR.URETIM3.API.Core.Entity;
 using SOLRETOR.URETIM3.API.Core.Models;
-using SOLRETOR.URETIM3.API.DataAccess.MicroORM;
 using System.Linq;
 using MsSQL = SOLRETOR.URETIM3.API.Core.MsSQL;
 
@@ -66,7 +65,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
             // Shipment modules save their check list. Every other module instead updates the
             // package control quantities.
-            if (kontrolForm.Modul == KontrolFormModul.SiparisSevk || kontrolForm.Modul == KontrolFormModul.UretimSevk)
+            if (kontrolForm.Modul == KontrolFormModul.Siparis || kontrolForm.Modul == KontrolFormModul.Uretim)
             {
                 kontrolSevkDatabase.Ekle(kontrolForm.SevkListesi);
             }

@@ -1,6 +1,5 @@
 using SOLRETOR.URETIM3.API.Core.Entity;
 using SOLRETOR.URETIM3.API.Core.Models;
-using SOLRETOR.URETIM3.API.DataAccess.MicroORM;
 using System.Collections.Generic;
 using System.Linq;
 using MsSQL = SOLRETOR.URETIM3.API.Core.MsSQL;
@@ -39,7 +38,7 @@ namespace SOLRETOR.URETIM3.API.Business
             string sql = "SELECT KontrolSevk.* FROM KontrolSevk WITH (NOLOCK) WHERE KontrolSevk.FormTanimId = @idParam AND KontrolSevk.Modul = @modul AND KontrolSevk.Durum = @durum";
             var idParam = new MsSQL.DbParameter("idParam", siparisId);
             var durum = new MsSQL.DbParameter("durum", (tur == KontrolSevkOlusturmaTuru.Iade) ? 0 : 1);
-            var modul = new MsSQL.DbParameter("modul", (tur == KontrolSevkOlusturmaTuru.Sevk) ? (int) KontrolFormModul.SiparisSevk : (int) KontrolFormModul.Sevkiyat);
+            var modul = new MsSQL.DbParameter("modul", (tur == KontrolSevkOlusturmaTuru.Sevk) ? (int) KontrolFormModul.Siparis : (int) KontrolFormModul.Sevkiyat);
             List<KontrolSevkViewModel> result = Database.Read<KontrolSevkViewModel>(sql, durum, modul, idParam);
             LogoSevkMiktariniBarkodlariAtar(result);
             return result;
@@ -53,7 +52,7 @@ namespace SOLRETOR.URETIM3.API.Business
             string sql = "SELECT KontrolSevk.* FROM KontrolSevk WITH (NOLOCK) WHERE KontrolSevk.FormTanimId = @idParam AND KontrolSevk.Modul = @modul AND KontrolSevk.Durum = @durum";
             var idParam = new MsSQL.DbParameter("idParam", uretimId);
             var durum = new MsSQL.DbParameter("durum", (tur == KontrolSevkOlusturmaTuru.Iade) ? 0 : 1);
-            var modul = new MsSQL.DbParameter("modul", (tur == KontrolSevkOlusturmaTuru.Sevk) ? (int)KontrolFormModul.SiparisSevk : (int)KontrolFormModul.Sevkiyat);
+            var modul = new MsSQL.DbParameter("modul", (tur == KontrolSevkOlusturmaTuru.Sevk) ? (int)KontrolFormModul.Siparis : (int)KontrolFormModul.Sevkiyat);
             List<KontrolSevkViewModel> result = Database.Read<KontrolSevkViewModel>(sql, durum, modul, idParam);
             LogoSevkMiktariniBarkodlariAtar(result);
             return result;

@@ -3,7 +3,6 @@ using SOLRETOR.URETIM3.API.Core.Entity.Enum;
 using SOLRETOR.URETIM3.API.Core.Models;
 using SOLRETOR.URETIM3.API.Core.MsSQL;
 using SOLRETOR.URETIM3.API.DataAccess;
-using SOLRETOR.URETIM3.API.DataAccess.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -95,7 +95,7 @@ namespace SOLRETOR.URETIM3.API.Business
                 }
 
                 /* Liste alanları için seçenekleri dtoya koy */
-                if (alan.AlanTuru == ProsesKaliteFormAlanTuru.Liste)
+                if (alan.AlanTuru == ProsesKaliteFormAlanTuru.Secenek)
                 {
                     // Choices are loaded with one query per list field, so a form with N list
                     // fields runs N extra queries.
@@ -106,7 +106,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
                     alan.Secenekler = formAlanSecenekleri.Select(p => p.Deger).ToList();
                 }
-                else if (alan.AlanTuru == ProsesKaliteFormAlanTuru.Fotograf)
+                else if (alan.AlanTuru == ProsesKaliteFormAlanTuru.EklenebilirGoruntu)
                 {
                     // Photos belong to a saved value row, so a field with no saved value gets an
                     // empty list rather than null.
@@ -204,7 +204,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
             // ResimSec and Gorsel fields are never written as values, so they get no value row on
             // insert or update.
-            var alanlar = form.AlanVeDegerler.Where(p => p.AlanTuru != ProsesKaliteFormAlanTuru.ResimSec && p.AlanTuru != ProsesKaliteFormAlanTuru.Gorsel);
+            var alanlar = form.AlanVeDegerler.Where(p => p.AlanTuru != ProsesKaliteFormAlanTuru.ResimSec && p.AlanTuru != ProsesKaliteFormAlanTuru.SabitGoruntu);
             foreach (var formAlan in alanlar)
             {
                 // A missing or zero DegerId means the field has no stored value yet, so a new
@@ -220,7 +220,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
                     // A null photo list leaves stored photos untouched, while an empty list
                     // removes them all.
-                    if(formAlan.AlanTuru == ProsesKaliteFormAlanTuru.Fotograf && formAlan.Goruntuler != null)
+                    if(formAlan.AlanTuru == ProsesKaliteFormAlanTuru.EklenebilirGoruntu && formAlan.Goruntuler != null)
                     {
                         FotografEkleGuncelleSil(formDegerId, formAlan.Goruntuler);
                     }
@@ -233,7 +233,7 @@ namespace SOLRETOR.URETIM3.API.Business
                     bool sonuc = Database.ExecuteNonQuery(sql, new DbParameter("Deger", formAlan.Deger), new DbParameter("Id", formAlan.DegerId.Value), new DbParameter("KayitId", formKayitId)) == 1;
                     if (!sonuc) throw new CriticalSqlResultException($"Güncelleme esnasında bilinmeyen bir hata meydana geldi! (FormAlanDegerId = {formAlan.DegerId.Value})");
 
-                    if(formAlan.AlanTuru == ProsesKaliteFormAlanTuru.Fotograf && formAlan.Goruntuler != null)
+                    if(formAlan.AlanTuru == ProsesKaliteFormAlanTuru.EklenebilirGoruntu && formAlan.Goruntuler != null)
                     {
                         FotografEkleGuncelleSil(formAlan.DegerId.Value, formAlan.Goruntuler);
                     }

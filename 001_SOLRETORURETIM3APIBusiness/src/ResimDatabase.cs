@@ -22,21 +22,21 @@ namespace SOLRETOR.URETIM3.API.Business
             // A blank database name uses this instance's database; any other name opens that
             // database instead.
             var db = string.IsNullOrWhiteSpace(databaseName) ? Database : GetNewDatabase(databaseName) ;
-            SelectQueryBuilder<Resim> selectQueryBuilder = db.GetTable<Resim>().Select().Where("Referans = @referans", new DbParameter("@referans", referans));
+            SelectQueryBuilder<Resim> selectQueryBuilder = db.GetTable<Resim>().Select().Where("DATAREF = @referans", new DbParameter("@referans", referans));
 
             if (turler != null && turler.Length > 0)
             {
                 // Type values are joined as their short numbers, e.g. two types 1 and 3 give
                 // "1,3", so the IN list holds only integers.
                 var tur = string.Join(",",turler.Select(x=>(short)x));
-                selectQueryBuilder = selectQueryBuilder.Where("Turu IN (" + tur + ")");
+                selectQueryBuilder = selectQueryBuilder.Where("TIP IN (" + tur + ")");
             }
 
             // Without a value no material filter is added, so pictures of every material come
             // back.
             if (malzemeReferansi.HasValue)
             {
-                selectQueryBuilder = selectQueryBuilder.Where("MalzemeReferansi = @malzemeReferansi", new DbParameter("@malzemeReferansi",malzemeReferansi.Value));
+                selectQueryBuilder = selectQueryBuilder.Where("MREF = @malzemeReferansi", new DbParameter("@malzemeReferansi",malzemeReferansi.Value));
             }
 
             return selectQueryBuilder.ToList();

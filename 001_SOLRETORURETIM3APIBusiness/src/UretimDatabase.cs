@@ -148,10 +148,10 @@ namespace SOLRETOR.URETIM3.API.Business
             {
                 var durumlar = new List<string>();
 
-                if (uretimDurumlari.Value.HasFlag(UretimDurumFlag.ProgramlandiVeyaPlanlandi) == true)
+                if (uretimDurumlari.Value.HasFlag(UretimDurumFlag.Beklemede) == true)
                     durumlar.Add("u.Durum = 0");
 
-                if (uretimDurumlari.Value.HasFlag(UretimDurumFlag.Uretimde) == true)
+                if (uretimDurumlari.Value.HasFlag(UretimDurumFlag.Basladi) == true)
                     durumlar.Add("u.Durum = 2");
 
                 if (uretimDurumlari.Value.HasFlag(UretimDurumFlag.Tamamlandi) == true)
@@ -241,7 +241,7 @@ namespace SOLRETOR.URETIM3.API.Business
             List<UretimRotaOperasyonIstasyon> operasyonlar = uretimOperasyonDatabase.UretimOperasyonlari(uretimId);
             if (operasyonlar.Count == 0) return;
 
-            var islemGorenOperasyonAdedi = operasyonlar.Where(oper => oper.Durum == OperasyonDurumu.Uretimde).Count();
+            var islemGorenOperasyonAdedi = operasyonlar.Where(oper => oper.Durum == OperasyonDurumu.Baslatildi).Count();
             var islemGormemisOperasyonlarinAdedi = operasyonlar.Where(oper => oper.Durum == OperasyonDurumu.Basit).Count();
 
             // This matches only the moment the first operation starts: exactly one operation is in

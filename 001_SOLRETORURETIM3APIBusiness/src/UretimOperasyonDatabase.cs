@@ -99,7 +99,7 @@ namespace SOLRETOR.URETIM3.API.Business
             OperasyonHareketi sonHareketi = hareketDatabase.SonOperasyonHareketiniAl(urtroy.UretimReferansi, urtroy.OperasyonId, urtroy.OperasyonSiraNumarasi);
 
             OperasyonHareketi hareket = new OperasyonHareketi();
-            hareket.Islem = durum;
+            hareket.Islem = (OperasyonHareketiIslem)durum;
             hareket.IslemAciklama = durum.ToString();
             hareket.Gerekce = parametre.Gerekce ?? string.Empty;
             hareket.GerekceDeger = parametre.GerekceDeger ?? string.Empty;
@@ -119,7 +119,7 @@ namespace SOLRETOR.URETIM3.API.Business
             hareket.IstasyonNo = urtroy.IstasyonNumarasi;
             hareket.IstasyonAciklamasi = urtroy.Istasyon;
             hareket.UretimId = urtroy.UretimReferansi;
-            hareket.GecenZamanTuru = GecenZamanTuru.CalismaZamani;
+            hareket.GecenZamanTuru = GecenZamanTuru.Calisma;
             hareket.Tarih = DateTime.Now;
             if (sonHareketi != null)
             {
@@ -134,7 +134,7 @@ namespace SOLRETOR.URETIM3.API.Business
                 // Time that follows a waiting movement counts as downtime instead of working time.
                 if (sonHareketi.Islem == OperasyonHareketiIslem.Beklemede)
                 {
-                    hareket.GecenZamanTuru = GecenZamanTuru.DurusZamani;
+                    hareket.GecenZamanTuru = GecenZamanTuru.Bekleme;
                 }
             }
 

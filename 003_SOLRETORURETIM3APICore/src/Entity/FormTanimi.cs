@@ -5,6 +5,7 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
     [Table("FORMTANIMI")]
     public class FormTanimi
     {
+        public bool IsDeleted { get; set; }
         [Column("ID")]
         public int Id { get; set; }
 

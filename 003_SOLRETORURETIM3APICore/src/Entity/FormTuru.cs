@@ -5,6 +5,7 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
     [Table("FORMTURU")]
     public class FormTuru
     {
+        public bool IsDeleted { get; set; }
         [Column("ID")]
         public int Id { get; set; }
 

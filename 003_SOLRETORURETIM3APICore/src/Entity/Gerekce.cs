@@ -13,6 +13,7 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
         [AutoIncrement()]
         public int Id { get; set; }
 
+        public bool IsDeleted { get; set; }
         [Column("ACK")]
         public string Aciklama { get; set; }
 

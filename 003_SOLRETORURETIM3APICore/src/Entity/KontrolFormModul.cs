@@ -15,5 +15,7 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
         SiparisPaketleme,
         [Display(Name = "Üretim Paketleme")]
         UretimPaketleme,
+        [Display(Name = "Sevkiyat")]
+        Sevkiyat,
     }
 }

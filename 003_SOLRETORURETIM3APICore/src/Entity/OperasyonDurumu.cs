@@ -14,6 +14,11 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
         [Display(Name = "Tamamlandı")]
         Tamamlandi,
         [Display(Name = "Durduruldu")]
-        Durduruldu
+        Durduruldu,
+        /// <summary>
+        /// An operation not started yet, the state it is created in.
+        /// </summary>
+        Basit = IptalEdildi,
+        Beklemede = 4
     }
 }

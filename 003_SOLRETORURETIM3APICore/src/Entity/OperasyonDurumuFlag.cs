@@ -17,6 +17,7 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
         /// <summary>
         /// Park takes 16, so a fifth OperasyonDurumu value would share its bit.
         /// </summary>
-        Park = 1 << 4
+        Park = 1 << 4,
+        BaslamadiVeya = 1 << 5
     }
 }

@@ -8,6 +8,7 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
         IptalEdildi,
         Baslatildi,
         Tamamlandi,
-        Durduruldu
+        Durduruldu,
+        Beklemede = 4
     }
 }

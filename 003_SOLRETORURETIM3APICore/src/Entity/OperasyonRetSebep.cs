@@ -1,4 +1,3 @@
-using SOLRETOR.URETIM3.API.Core.Enums.Tables;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

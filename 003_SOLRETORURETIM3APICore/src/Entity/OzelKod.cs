@@ -1,4 +1,3 @@
-using SOLRETOR.URETIM3.API.Core.Enums.Tables;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Diagnostics;

@@ -36,28 +36,4 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
 
 
     }
-
-    [Table("PROSESKALITEFORMALAN")]
-    public class ProsesKaliteFormAlan
-    {
-        [Key]
-        [AutoIncrement]
-        [Column("ID")]
-        public int Id { get; set; }
-        [Column("FORMID")]
-        public int FormId { get; set; }
-        [Column("ETIKET")]
-        public string Etiket { get; set; }
-        [Column("KONTROLTIPI")]
-        public ProsesKaliteFormAlanKontroltipi KontrolTipi { get; set; }
-        [Column("VALIDASYONTIPI")]
-        public ProsesKaliteFormAlanValidasyontipi ValidasyonTipi { get; set; }
-        /// <summary>
-        /// Free text with no format fixed by this type.
-        /// </summary>
-        [Column("VALIDASYONDATA")]
-        public string ValidasyonData { get; set; }
-
-
-    }
 }

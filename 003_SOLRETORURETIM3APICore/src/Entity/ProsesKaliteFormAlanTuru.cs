@@ -14,5 +14,6 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
         EklenebilirGoruntu = 6,
         Baslik = 7,
         SabitGoruntu = 8,
+        ResimSec = 9,
     }
 }

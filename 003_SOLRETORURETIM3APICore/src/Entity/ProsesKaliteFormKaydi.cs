@@ -5,23 +5,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 
 namespace SOLRETOR.URETIM3.API.Core.Entity
 {
-    /// <summary>
-    /// A new record defaults to Hiçbiri (0), not OnayBekliyor.
-    /// </summary>
-    public enum ProsesKaliteFormKaydiStatus
-    {
-
-        Hiçbiri = 0,
-        OnayBekliyor = 1,
-        Onaylandı = 2,
-        Reddedildi = 3
-    }
-
-
-
-
-
-
     [Table("PROSESKALITEFORMKAYDI")]
     public class ProsesKaliteFormKaydi
     {

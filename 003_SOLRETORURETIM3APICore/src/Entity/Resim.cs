@@ -2,15 +2,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 
 namespace SOLRETOR.URETIM3.API.Core.Entity
 {
-    public enum ResimTuru
-    {
-        Hiçbiri = 0,
-        /// <summary>
-        /// Only 0 and 4 are named. Any other TIP number still reads back, as an unnamed enum value.
-        /// </summary>
-        ProsesKalite = 4,
-    }
-
     [Table("RESIMDATA2")]
     public class Resim
     {

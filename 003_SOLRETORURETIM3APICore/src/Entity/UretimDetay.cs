@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations.Schema;
-using SOLRETOR.URETIM3.API.Core.Enum;
 #pragma warning disable 1591
 
 

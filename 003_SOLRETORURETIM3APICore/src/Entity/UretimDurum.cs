@@ -14,6 +14,8 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
         [Display(Name = "Tamamlandı")]
         Tamamlandi,
         [Display(Name = "Durduruldu")]
-        Durduruldu
+        Durduruldu,
+        [Display(Name = "İptal")]
+        Iptal = 4
     }
 }

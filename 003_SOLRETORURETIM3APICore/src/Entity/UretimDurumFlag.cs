@@ -13,6 +13,7 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
         Beklemede = 1 << (int)(UretimDurum.Beklemede),
         Basladi = 1 << (int)(UretimDurum.Basladi),
         Tamamlandi = 1 << (int)(UretimDurum.Tamamlandi),
-        Durduruldu = 1 << (int)(UretimDurum.Durduruldu)
+        Durduruldu = 1 << (int)(UretimDurum.Durduruldu),
+        Iptal = 1 << (int)(UretimDurum.Iptal)
     }
 }

@@ -10,6 +10,8 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
     {
         Yok = 0,
         Hammadde = 1 << 0,
-        Mamul = 1 << 1
+        Mamul = 1 << 1,
+        KAT3 = 1 << 2,
+        TumuiadEdilmemisveTeklifeDonmemisveTumuTeklifeAitveTumuOperasyonaIadeEdilmis = 1 << 3
     }
 }

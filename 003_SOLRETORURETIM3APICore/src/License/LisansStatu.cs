@@ -5,6 +5,6 @@ namespace SOLRETOR.URETIM3.API.Core.License
     /// </summary>
     public enum LisansStatu
     {
-        LisansYok, SuresiDolmus, Sureli, BayiSeti, Sinirsiz
+        LisansYok, SuresiDolmus, Sureli, BayiSeti, Sinirsiz, Deneme
     }
 }

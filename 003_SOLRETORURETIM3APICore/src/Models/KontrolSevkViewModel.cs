@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using SOLRETOR.URETIM3.API.Core.Base;
 using System.Collections.Generic;
 using SOLRETOR.URETIM3.API.Core.Entity;
 using Newtonsoft.Json;

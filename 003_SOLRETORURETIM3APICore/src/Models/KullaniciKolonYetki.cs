@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using SOLRETOR.URETIM3.API.Core.Base;
 namespace SOLRETOR.URETIM3.API.Core.Models
 {
     /// <summary>

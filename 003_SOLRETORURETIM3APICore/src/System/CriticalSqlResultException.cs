@@ -19,6 +19,11 @@ namespace System
 
         }
 
+        public CriticalSqlResultException(int resultOfSqlCommand, params DbParameter[] parameters) : base(CreateStoredProcedureExceptionMessageString(resultOfSqlCommand, parameters))
+        {
+
+        }
+
         /// <summary>
         /// Builds the detail text: the result code, then one "Name = Value" line per parameter.
         /// With no parameters only the result line appears, e.g. -1 gives just that one line.

@@ -18,7 +18,7 @@ namespace SOLRETOR.URETIM3.API
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string Veritabani(this ControllerBase controller)
         {
-            var claim = controller.User.FindFirst(x => x.Type == "veritabani");
+            var claim = controller.User.FindFirst(x => x.Type == "tcaOper");
 
             return claim.Value;
         }

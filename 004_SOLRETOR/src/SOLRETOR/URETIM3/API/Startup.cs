@@ -13,6 +13,7 @@ using Microsoft.AspNetCore.Mvc.Authorization;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Configuration;
 using Swashbuckle.AspNetCore.Swagger;
+using Microsoft.OpenApi;
 using Microsoft.IdentityModel.Tokens;
 using Microsoft.AspNetCore.Authentication.JwtBearer;
 
@@ -33,6 +34,9 @@ namespace SOLRETOR.URETIM3.API
             Settings.WEB_HOOKS_LOG_FILE_NAME = Configuration.GetSection("WEB_HOOKS_LOG_FILE_NAME").Value;
 
             Settings.TOKEN_SECRET_KEY = Configuration.GetSection("TOKEN_SECRET_KEY").Value;
+
+            Stubs.Strings.CacheDir = Configuration.GetSection("LISANS_CACHE_DIR").Value;
+            Stubs.Strings.CryptoDataKey = Configuration.GetSection("LISANS_CACHE_KEY").Value;
 
             if (string.IsNullOrWhiteSpace(DatabaseBase.SOLRETORUretim3_CS))
             {
@@ -77,30 +81,28 @@ namespace SOLRETOR.URETIM3.API
 
         public void ConfigureServices(IServiceCollection services)
         {
-            services.AddMvc().SetCompatibilityVersion(CompatibilityVersion.Version_2_2);
+            services.AddMvc(o => o.EnableEndpointRouting = false).SetCompatibilityVersion(CompatibilityVersion.Version_2_2).AddNewtonsoftJson();
 
             services.AddSwaggerGen(c =>
             {
-                c.SwaggerDoc("v1", new Info
+                c.SwaggerDoc("v1", new OpenApiInfo
                 {
                     Title = "SOLRETOR.URETIM3.API",
                     Version = "v1"
                 });
 
-                c.AddSecurityDefinition("Bearer", new ApiKeyScheme
+                c.AddSecurityDefinition("Bearer", new OpenApiSecurityScheme
                 {
-                    In = "header",
+                    In = ParameterLocation.Header,
                     Description = "Value :Bearer 'access_token'",
                     Name = "Authorization",
-                    Type = "apiKey"
+                    Type = SecuritySchemeType.ApiKey
                 });
 
-                c.AddSecurityRequirement(new Dictionary<string, IEnumerable<string>>
+                c.AddSecurityRequirement(document => new OpenApiSecurityRequirement
                 {
-                    { "Bearer", Enumerable.Empty<string>() }
+                    [new OpenApiSecuritySchemeReference("Bearer", document)] = new List<string>()
                 });
-
-                c.DescribeAllEnumsAsStrings();
 
                 string appName      = Assembly.GetExecutingAssembly().GetName().Name + ".xml";
                 string coreAppName  = "SOLRETOR.URETIM3.API.Core.xml";

@@ -50,7 +50,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
                 ReferansId = referans
             };
 
-            if (modul == KontrolFormModul.Siparis || modul == KontrolFormModul.Proje)
+            if (modul == KontrolFormModul.Siparis || modul == KontrolFormModul.SiparisPaketleme)
             {
                 var siparis = siparisDb.FirstOrDefault(referans);
 
@@ -62,7 +62,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
                 uretimVm.SiparisFirmasi = siparis.Cari;
                 uretimVm.SiparisAciklamasi = siparis.Aciklama;
             }
-            else if (modul == KontrolFormModul.Uretim || modul == KontrolFormModul.UretimFormlari)
+            else if (modul == KontrolFormModul.Uretim || modul == KontrolFormModul.UretimPaketleme)
             {
                 var uretim = uretimDb.Uretim(referans);
 
@@ -88,11 +88,11 @@ namespace SOLRETOR.URETIM3.API.Controllers
             {
                 uretimVm.SevkListesi.AddRange(kontrolSevkDb.UretimIleSevkBilgileriAl(referans, tur));
             }
-            else if (modul == KontrolFormModul.Proje)
+            else if (modul == KontrolFormModul.SiparisPaketleme)
             {
                 uretimVm.PaketListesi.AddRange(paketlemeDb.ProjeyeTanimliPaketleriAl(referans));
             }
-            else if (modul == KontrolFormModul.UretimFormlari)
+            else if (modul == KontrolFormModul.UretimPaketleme)
             {
                 uretimVm.PaketListesi.AddRange(paketlemeDb.UretimeTanimliPaketleriAl(referans));
             }

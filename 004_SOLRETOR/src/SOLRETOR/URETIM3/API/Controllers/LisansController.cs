@@ -74,19 +74,19 @@ namespace SOLRETOR.URETIM3.API.Controllers
             // No licence from the service or cache is reported as Firma rather than as an error.
             if (lisans == null)
             {
-                return LisansStatu.Firma;
+                return LisansStatu.LisansYok;
             }
 
             string res = lisans.LSN;
             switch (res)
             {
                 case (LisansConst.ESKI):
-                    return LisansStatu.Firma;
+                    return LisansStatu.LisansYok;
                 case (LisansConst.DENEME):
                     return LisansStatu.Deneme;
 
                 case (LisansConst.TAMAM):
-                    return LisansStatu.Tamam;
+                    return LisansStatu.Sinirsiz;
             }
 
             // Any LSN not matching a constant is read as a day count from TARIH, so a non-numeric
@@ -98,7 +98,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
             // 31-03-2020.
             if (tarih.AddDays(gunSayisi) < DateTime.Now)
             {
-                return LisansStatu.Suresi;
+                return LisansStatu.SuresiDolmus;
             }
 
             return LisansStatu.Sureli;

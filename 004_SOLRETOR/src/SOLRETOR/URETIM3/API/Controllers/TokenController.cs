@@ -53,7 +53,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
                 var tcaOper = calismaAlaniDB.CalismaAlaniVeritabaniBul(kullanici.FirmaNo, kullanici.DonemNo);
                 Claim[] claims = new[]
                 {
-                    new Claim("id", kullanici.Id.ToString()),
+                    new Claim("sub", kullanici.Id.ToString()),
                     new Claim("loginName", userInfo.Username),
                     new Claim("userName", userInfo.Username),
                     new Claim("jti", Guid.NewGuid().ToString()),

@@ -18,7 +18,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
         [HttpGet]
         public string Version()
         {
-            VersionDatabase db = new VersionDatabase(this.Veritabani());
+            VersionDatabase db = new VersionDatabase(DatabaseBaseUretim.MasterUretimVeritabani);
             return db.GetVersion();
         }
 
@@ -26,7 +26,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
         [HttpGet("{version}")]
         public bool VersionKontrolEt(string version)
         {
-            VersionDatabase db = new VersionDatabase(this.Veritabani());
+            VersionDatabase db = new VersionDatabase(DatabaseBaseUretim.MasterUretimVeritabani);
             // The version string from the route is passed on unchanged; the comparison happens in
             // VersionDatabase.
             return db.VersiyonKontrolEt(version);
