@@ -34,7 +34,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
             string requestBody = "";
             using (var ms = new MemoryStream())
             {
-                Request.Body.CopyTo(ms);
+                Request.Body.CopyToAsync(ms).Wait();
                 ms.Position = 0;//for start read stream from begining.
                 using (var sr = new StreamReader(ms))
                 {
