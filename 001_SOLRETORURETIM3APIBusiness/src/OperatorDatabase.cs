@@ -22,7 +22,7 @@ namespace SOLRETOR.URETIM3.API.Business
         /// </summary>
         public Operator Operator(int id)
         {
-            return Database.GetTable<Operator>().Select().Where($"{nameof(id)}={nameof(id)}", new DbParameter(nameof(id), id)).ToList().FirstOrDefault();
+            return Database.GetTable<Operator>().Select().Where($"NO = @{nameof(id)}", new DbParameter(nameof(id), id)).ToList().FirstOrDefault();
         }
     }
 }

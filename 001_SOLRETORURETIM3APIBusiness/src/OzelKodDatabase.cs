@@ -21,7 +21,7 @@ namespace SOLRETOR.URETIM3.API.Business
         {
             // The enum is sent as a short, so its stored column must hold the same numeric values.
             return Database.GetTable<OzelKod>().Select()
-                .Where($"{nameof(tip)}={nameof(tip)}", new DbParameter(nameof(tip), (short)tip))
+                .Where($"TIP = @{nameof(tip)}", new DbParameter(nameof(tip), (short)tip))
                 .ToList();
         }
     }
