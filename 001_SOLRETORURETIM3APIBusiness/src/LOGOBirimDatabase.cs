@@ -32,7 +32,7 @@ namespace SOLRETOR.URETIM3.API.Business
             // The firm number is formatted to three digits to build the firm's table name.
             string firmaNoStr = UcHaneliFirmaNumarasiOlustur(firmaNo);
 
-            string sql = "SELECT [LOGICALREF] AS [Id], [CODE] AS [Kod], [NAME] AS [Birim] FROM [LOGO_FIRMA_" + firmaNoStr + "] WHERE [LOGICALREF] IN (" + birimler + ")";
+            string sql = "SELECT [LOGICALREF], [CODE], [NAME], [UNITSETREF], [LINENR], [MAINUNIT], [CONVFACT1], [CONVFACT2] FROM [LOGO_FIRMA_" + firmaNoStr + "_UNITS] WHERE [LOGICALREF] IN (" + birimler + ")";
 
             return Database.Read<LOGOBirim>(sql);
         }
@@ -47,7 +47,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
             // Both table-name placeholders take the same three-digit firm number; each row gets a
             // fixed multiplier of 1.
-            var sql = string.Format(@"SELECT [LOGICALREF] AS [Id], [CODE] AS [Kod], [NAME] AS [Birim],[BIRIMPEY] AS BirimKodu ,1 AS BirimCarpan FROM [LOGO_FIRMA_{0}] 
+            var sql = string.Format(@"SELECT [LOGICALREF], [CODE], [NAME], [UNITSETREF], [LINENR], [MAINUNIT], [CONVFACT1], [CONVFACT2] FROM [LOGO_FIRMA_{0}_UNITS] 
                         WHERE [LOGICALREF]  IN (SELECT * FROM (
                         SELECT [BIRIM1REF] FROM [LOGO_FIRMA_{1}_ITEMS] WHERE [LOGICALREF] = {2}
                         UNION

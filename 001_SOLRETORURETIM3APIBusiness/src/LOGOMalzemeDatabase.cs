@@ -20,7 +20,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
             string firmaNoStr = UcHaneliFirmaNumarasiOlustur(firmaNumarasi);
 
-            string sql = @"SELECT [LOGICALREF] AS [MalzemeId], [CODE] AS [MalzemeKodu], [NAME] AS [MalzemeAdi] ,[STGRPCODE] AS [MalzemeGrupKodu]
+            string sql = @"SELECT [LOGICALREF] AS [Id], [CARDTYPE] AS [Tur], [CODE] AS [Kod], [NAME] AS [Aciklama], [SPECODE] AS [OzelKod], [SPECODE2] AS [OzelKod2], [SPECODE3] AS [OzelKod3], [SPECODE4] AS [OzelKod4], [SPECODE5] AS [OzelKod5]
                                     FROM [LOGO_FIRMA_" + firmaNoStr + @"_ITEMS] 
                                     WHERE [CARDTYPE] IN (1,2)  AND ACTIVE = 0";
 
@@ -50,7 +50,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
             string firmaNoStr = UcHaneliFirmaNumarasiOlustur(firmaNumarasi);
 
-            string sql = @"SELECT [LOGICALREF] AS [MalzemeId], [CODE] AS [MalzemeKodu], [BARCODE] AS [Barkod] FROM [LOGO_FIRMA_" + firmaNoStr + @"_ITEMS] 
+            string sql = @"SELECT [LOGICALREF] AS [Id], [CODE] AS [Kod], [BARCODE] AS [Barkod] FROM [LOGO_FIRMA_" + firmaNoStr + @"_ITEMS] 
                                     WHERE [LOGICALREF] IN (SELECT [ITEMREF] FROM [LOGO_FIRMA_" + firmaNoStr + "_UNITBARCODE]) AND [LOGICALREF] IN (" + string.Join(",", malzemeReferanslari) + ")";
 
             return Database.Read<LOGOMalzemeBarkodViewModel>(sql);

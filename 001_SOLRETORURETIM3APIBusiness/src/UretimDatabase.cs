@@ -25,7 +25,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
             if (firmaNo.HasValue == true)
             {
-                query = query.Where("u.Firma_No = @FirmaNo", new Core.MsSQL.DbParameter("FirmaNo", firmaNo.Value));
+                query = query.Where("FIRMNR = @FirmaNo", new Core.MsSQL.DbParameter("FirmaNo", firmaNo.Value));
             }
 
             var uretimler = query.ToList();
@@ -72,7 +72,7 @@ namespace SOLRETOR.URETIM3.API.Business
         {
             var uretimler = Database.GetTable<Uretim>()
                 .Select()
-                .Where("u.Siparis_Id = @SiparisId", new Core.MsSQL.DbParameter("SiparisId", siparisId))
+                .Where("Siparis_Id = @SiparisId", new Core.MsSQL.DbParameter("SiparisId", siparisId))
                 .ToList();
 
             UretimDetayDatabase uretimDetayDatabase = new UretimDetayDatabase(UretimCalismaVeritabani);
@@ -101,12 +101,12 @@ namespace SOLRETOR.URETIM3.API.Business
         {
             var query = Database.GetTable<Uretim>()
                 .Select()
-                .Where("u.Kayit_Tarihi >= @BaslangicTarihi", new Core.MsSQL.DbParameter("BaslangicTarihi", baslangicTarihi))
-                .Where("u.Kayit_Tarihi <= @BitisTarihi", new Core.MsSQL.DbParameter("BitisTarihi", bitisTarihi));
+                .Where("TARIH >= @BaslangicTarihi", new Core.MsSQL.DbParameter("BaslangicTarihi", baslangicTarihi))
+                .Where("TARIH <= @BitisTarihi", new Core.MsSQL.DbParameter("BitisTarihi", bitisTarihi));
 
             if (firmaNo.HasValue == true)
             {
-                query = query.Where("u.Firma_No = @FirmaNo", new Core.MsSQL.DbParameter("FirmaNo", firmaNo.Value));
+                query = query.Where("FIRMNR = @FirmaNo", new Core.MsSQL.DbParameter("FirmaNo", firmaNo.Value));
             }
 
             // The lambda reassigns the captured query, so each call adds one more AND condition to
@@ -119,7 +119,7 @@ namespace SOLRETOR.URETIM3.API.Business
                 if (string.IsNullOrWhiteSpace(paramDeger) == false)
                 {
                     // Dots become underscores so the parameter name is a valid identifier, for
-                    // example "u.Uretim_No" gives @Value_u_Uretim_No.
+                    // example "UNO" gives @Value_UNO.
                     var parametreAdi = "Value_" + kolonAdi.Replace(".", "_");
                     // There is only a leading wildcard, so this is an "ends with" match: "123"
                     // matches "AB123" but not "1234". Single quotes are stripped from the value
@@ -128,37 +128,36 @@ namespace SOLRETOR.URETIM3.API.Business
                 }
             };
 
-            tekAlanParametresiniSorguya("u.Uretim_No", uretimNo);
-            tekAlanParametresiniSorguya("u.Belge_No", belgeNo);
-            tekAlanParametresiniSorguya("u.Ozel_Kod", ozelKod);
-            tekAlanParametresiniSorguya("u.Cari_Kod", cariKod);
-            tekAlanParametresiniSorguya("u.Siparis_No", siparisNo);
-            tekAlanParametresiniSorguya("u.Proje_Kodu", projeKodu);
-            tekAlanParametresiniSorguya("u.Dokuman_No", dokumanIzlemeNo);
+            tekAlanParametresiniSorguya("UNO", uretimNo);
+            tekAlanParametresiniSorguya("BNO", belgeNo);
+            tekAlanParametresiniSorguya("OZKOD1", ozelKod);
+            tekAlanParametresiniSorguya("CRKOD", cariKod);
+            tekAlanParametresiniSorguya("Siparis_No", siparisNo);
+            tekAlanParametresiniSorguya("PRJ", projeKodu);
+            tekAlanParametresiniSorguya("DIZNO", dokumanIzlemeNo);
 
             if (kontrolBirimi.HasValue == true)
             {
-                query = query.Where("u.Kontrol_Birimi = @KontrolBirimi", new Core.MsSQL.DbParameter("KontrolBirimi", kontrolBirimi.Value));
+                query = query.Where("Kontrol_Birimi = @KontrolBirimi", new Core.MsSQL.DbParameter("KontrolBirimi", kontrolBirimi.Value));
             }
 
             // Each set flag adds one Durum value, and the values are ORed together. If no known
-            // flag is set, no status filter is added and every status is returned. Durum 1 cannot
-            // be selected here.
+            // flag is set, no status filter is added and every status is returned.
             if (uretimDurumlari.HasValue == true)
             {
                 var durumlar = new List<string>();
 
                 if (uretimDurumlari.Value.HasFlag(UretimDurumFlag.Beklemede) == true)
-                    durumlar.Add("u.Durum = 0");
+                    durumlar.Add("DRM = 0");
 
                 if (uretimDurumlari.Value.HasFlag(UretimDurumFlag.Basladi) == true)
-                    durumlar.Add("u.Durum = 2");
+                    durumlar.Add("DRM = 1");
 
                 if (uretimDurumlari.Value.HasFlag(UretimDurumFlag.Tamamlandi) == true)
-                    durumlar.Add("u.Durum = 3");
+                    durumlar.Add("DRM = 2");
 
                 if (uretimDurumlari.Value.HasFlag(UretimDurumFlag.Iptal) == true)
-                    durumlar.Add("u.Durum = 4");
+                    durumlar.Add("DRM = 4");
 
                 if (durumlar.Count > 0)
                 {
@@ -175,7 +174,7 @@ namespace SOLRETOR.URETIM3.API.Business
         {
             var uretim = Database.GetTable<Uretim>()
                 .Select()
-                .Where("u.Id = @UretimId", new Core.MsSQL.DbParameter("UretimId", uretimId))
+                .Where("ID = @UretimId", new Core.MsSQL.DbParameter("UretimId", uretimId))
                 .ToList()
                 .FirstOrDefault();
 
@@ -214,7 +213,7 @@ namespace SOLRETOR.URETIM3.API.Business
         {
             var parametre1 = new Core.MsSQL.DbParameter("UretimId", uretimId);
             var parametre2 = new Core.MsSQL.DbParameter("Durum", (short)durum);
-            var uretimDurumeGoreBaslangicSaatiVeTarihiniGuncelle = Database.ExecuteNonQuery("UPDATE URETIMLER SET Durum=@Durum WHERE ID=@UretimId", parametre1, parametre2);
+            var uretimDurumeGoreBaslangicSaatiVeTarihiniGuncelle = Database.ExecuteNonQuery("UPDATE URETIM SET DRM=@Durum WHERE ID=@UretimId", parametre1, parametre2);
             // Exactly one row must change. Zero rows means no production order has this id, and
             // that case throws instead of returning false.
             if (uretimDurumeGoreBaslangicSaatiVeTarihiniGuncelle != 1)
@@ -229,7 +228,7 @@ namespace SOLRETOR.URETIM3.API.Business
             // Start date and time are written only when the row's Durum equals the status just
             // set. The CASE leaves them unchanged otherwise. The method returns true only when
             // this second update also touches exactly one row.
-            uretimDurumeGoreBaslangicSaatiVeTarihiniGuncelle = Database.ExecuteNonQuery(string.Format("UPDATE URETIMLER SET Baslangic_Tarihi=CASE WHEN Durum={1} THEN @Date ELSE Baslangic_Tarihi END, Baslangic_Saati=CASE WHEN Durum={1} THEN @Time ELSE Baslangic_Saati END WHERE ID={0}", uretimId, (short)durum), parametre3, parametre4);
+            uretimDurumeGoreBaslangicSaatiVeTarihiniGuncelle = Database.ExecuteNonQuery(string.Format("UPDATE URETIM SET BTARIH=CASE WHEN DRM={1} THEN @Date ELSE BTARIH END, BSAAT=CASE WHEN DRM={1} THEN @Time ELSE BSAAT END WHERE ID={0}", uretimId, (short)durum), parametre3, parametre4);
 
             return uretimDurumeGoreBaslangicSaatiVeTarihiniGuncelle == 1;
         }
@@ -252,7 +251,7 @@ namespace SOLRETOR.URETIM3.API.Business
             {
                 // The time is stored as the first 5 characters of style 108, "hh:mm", the same
                 // shape DurumGuncelle writes.
-                this.Database.ExecuteNonQuery($"UPDATE URETIMLER SET Baslangic_Tarihi=GETDATE(), Baslangic_Saati=CONVERT(VARCHAR(5),GETDATE(),108) WHERE ID={uretimId}");
+                this.Database.ExecuteNonQuery($"UPDATE URETIM SET BTARIH=GETDATE(), BSAAT=CONVERT(VARCHAR(5),GETDATE(),108) WHERE ID={uretimId}");
             }
         }
         public void TumOperasyonlarTamamlandiIseBitisTarihiniGuncelle(int uretimId)
@@ -270,7 +269,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
             if (tamamlanmisOperasyonlariMi)
             {
-                this.Database.ExecuteNonQuery($"UPDATE URETIMLER SET Bitis_Tarihi=GETDATE(), Bitis_Saati=CONVERT(VARCHAR(5),GETDATE(),108) WHERE ID={uretimId}");
+                this.Database.ExecuteNonQuery($"UPDATE URETIM SET ETARIH=GETDATE(), ESAAT=CONVERT(VARCHAR(5),GETDATE(),108) WHERE ID={uretimId}");
             }
         }
 
@@ -278,7 +277,7 @@ namespace SOLRETOR.URETIM3.API.Business
         {
             // Mail_Durum is set to -1 to mark the order. The id is an int, so concatenating it
             // into the SQL cannot inject text.
-            Database.ExecuteNonQuery("UPDATE URETIMLER SET Mail_Durum=-1 WHERE Id=" + id.ToString());
+            Database.ExecuteNonQuery("UPDATE URETIM SET Mail_Durum=-1 WHERE Id=" + id.ToString());
         }
 
 
@@ -286,10 +285,10 @@ namespace SOLRETOR.URETIM3.API.Business
         {
             // Isleme_Tarihi earlier than 1950 is taken to mean the order has not been processed
             // yet. With false, all orders with a customer code are returned.
-            string isleneneUretimlerDahil = sadeceIslenmemisUretimler == true ? "AND u.Isleme_Tarihi<'1950'" : string.Empty;
+            string isleneneUretimlerDahil = sadeceIslenmemisUretimler == true ? "AND Isleme_Tarihi<'1950'" : string.Empty;
             return Database.GetTable<Uretim>()
                 .Select()
-                .Where("len(u.Cari_KOD)>0 " + isleneneUretimlerDahil)
+                .Where("len(CRKOD)>0 " + isleneneUretimlerDahil)
                 .ToList();
         }
 
@@ -307,7 +306,7 @@ namespace SOLRETOR.URETIM3.API.Business
             // Ids must be positive. Zero and negative ids throw before any query is run.
             if (uretimId <= 0) throw new ArgumentOutOfRangeException("uretimId");
 
-            var sql = "SELECT TOP 1 Firma_No FROM URETIMLER WHERE ID=" + uretimId.ToString();
+            var sql = "SELECT TOP 1 FIRMNR FROM URETIM WHERE ID=" + uretimId.ToString();
             var dt = Database.ExecuteDataTable(sql);
             if (dt.Rows.Count == 0) return null;
             // The value is cast to string and then parsed, so Firma_No must come back as text

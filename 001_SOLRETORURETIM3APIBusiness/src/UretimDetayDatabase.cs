@@ -21,7 +21,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
         public UretimDetay IdIleBul(int id)
         {
-            return Database.GetTable<UretimDetay>().Select().Where("dty.Id = " + id.ToString()).ToList().FirstOrDefault();
+            return Database.GetTable<UretimDetay>().Select().Where("ID = " + id.ToString()).ToList().FirstOrDefault();
         }
 
         public List<UretimDetay> ToList()
@@ -43,8 +43,8 @@ namespace SOLRETOR.URETIM3.API.Business
 
             return Database.GetTable<UretimDetay>()
                 .Select()
-                .Where("dty.UretimID = @UretimID", new DbParameter("UretimID", uretimId))
-                .AddString("ORDER BY dty.ID")
+                .Where("URREF = @UretimID", new DbParameter("UretimID", uretimId))
+                .AddString("ORDER BY ID")
                 .ToList()
                 .Select(x =>
                 {

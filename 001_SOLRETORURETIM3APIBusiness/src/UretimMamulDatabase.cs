@@ -28,7 +28,7 @@ namespace SOLRETOR.URETIM3.API.Business
         {
             return Database.GetTable<UretimMamul>()
                 .Select()
-                .Where("UretimId = @UretimID", new DbParameter("UretimID", uretimId))
+                .Where("UREF = @UretimID", new DbParameter("UretimID", uretimId))
                 .ToList();
         }
 

@@ -425,7 +425,7 @@ namespace SqlServerStandIn
 
         private static ColType TypeOf(string declared, List<object[]> data, int c)
         {
-            string decl = Regex.Replace(declared ?? "", @"\(.*$", "").Trim().ToUpperInvariant();
+            string decl = Regex.Match(declared ?? "", @"^\w*").Value.ToUpperInvariant();
             switch (decl)
             {
                 case "INT": return ColType.Int4;
@@ -538,6 +538,9 @@ namespace SqlServerStandIn
             sql = Regex.Replace(sql, @"\b(N?VARCHAR|VARBINARY)\s*\(\s*MAX\s*\)", "$1", I);
             sql = Regex.Replace(sql, @"\bINT\s+IDENTITY\s*\(\s*1\s*,\s*1\s*\)(\s+NOT\s+NULL)?(\s+PRIMARY\s+KEY)?", "INTEGER PRIMARY KEY AUTOINCREMENT", I);
             sql = Regex.Replace(sql, @"(?<![\[\w])(\w*#\w+)", "[$1]");
+            // dates are kept as ISO text, compared as text like the parameters that reach them
+            if (Regex.IsMatch(sql, @"\bCREATE\s+TABLE\b", I))
+                sql = Regex.Replace(sql, @"\b(DATETIME|DATE|SMALLDATETIME|DATETIME2)\b", "$1 TEXT", I);
             sql = Regex.Replace(sql, @"@(\w+)", m => "@" + m.Groups[1].Value.ToLowerInvariant());
             return sql;
         }

@@ -23,29 +23,29 @@ namespace SOLRETOR.URETIM3.API.Core.Models
 
             // A null, zero or negative Id adds no condition.
             if (Id > 0)
-                sorgu.Add(string.Format("STKLINEID = {0}", Id));
+                sorgu.Add(string.Format("LOGICALREF = {0}", Id));
 
             if (!string.IsNullOrWhiteSpace(Kod))
-                sorgu.Add("Kod LIKE '%" + KucukBuyukDuzelt(Kod) + "%'");
+                sorgu.Add("CODE LIKE '%" + KucukBuyukDuzelt(Kod) + "%'");
 
             if (!string.IsNullOrWhiteSpace(Aciklama))
-                sorgu.Add("Aciklama LIKE '%" + KucukBuyukDuzelt(Aciklama) + "%'");
+                sorgu.Add("NAME LIKE '%" + KucukBuyukDuzelt(Aciklama) + "%'");
 
-            // OzelKod through OzelKod5 search columns Aciklama3 through Aciklama7.
+            // OzelKod through OzelKod5 search columns SPECODE through SPECODE5.
             if (!string.IsNullOrWhiteSpace(OzelKod))
-                sorgu.Add("Aciklama3 LIKE '%" + KucukBuyukDuzelt(OzelKod) + "%'");
+                sorgu.Add("SPECODE LIKE '%" + KucukBuyukDuzelt(OzelKod) + "%'");
 
             if (!string.IsNullOrWhiteSpace(OzelKod2))
-                sorgu.Add("Aciklama4 LIKE '%" + KucukBuyukDuzelt(OzelKod2) + "%'");
+                sorgu.Add("SPECODE2 LIKE '%" + KucukBuyukDuzelt(OzelKod2) + "%'");
 
             if (!string.IsNullOrWhiteSpace(OzelKod3))
-                sorgu.Add("Aciklama5 LIKE '%" + KucukBuyukDuzelt(OzelKod3) + "%'");
+                sorgu.Add("SPECODE3 LIKE '%" + KucukBuyukDuzelt(OzelKod3) + "%'");
 
             if (!string.IsNullOrWhiteSpace(OzelKod4))
-                sorgu.Add("Aciklama6 LIKE '%" + KucukBuyukDuzelt(OzelKod4) + "%'");
+                sorgu.Add("SPECODE4 LIKE '%" + KucukBuyukDuzelt(OzelKod4) + "%'");
 
             if (!string.IsNullOrWhiteSpace(OzelKod5))
-                sorgu.Add("Aciklama7 LIKE '%" + KucukBuyukDuzelt(OzelKod5) + "%'");
+                sorgu.Add("SPECODE5 LIKE '%" + KucukBuyukDuzelt(OzelKod5) + "%'");
 
             return sorgu;
         }
