@@ -36,13 +36,13 @@ IoC-Inversion of Control DI-Depedency Injection
             // Text filters match anywhere in the column, e.g. "AB" also finds "XABY". All given
             // filters are combined.
             if (!string.IsNullOrWhiteSpace(parametre.CariKodu))
-                qb = qb.Where("CariKodu LIKE @cariKodu", new DbParameter("@cariKodu", "%" + parametre.CariKodu + "%"));
+                qb = qb.Where("CARI LIKE @cariKodu", new DbParameter("@cariKodu", "%" + parametre.CariKodu + "%"));
             if (!string.IsNullOrWhiteSpace(parametre.ProjeKodu))
-                qb = qb.Where("ProjeKodu LIKE @projeKodu", new DbParameter("@projeKodu", "%" + parametre.ProjeKodu + "%"));
+                qb = qb.Where("PRJKOD LIKE @projeKodu", new DbParameter("@projeKodu", "%" + parametre.ProjeKodu + "%"));
             if (!string.IsNullOrWhiteSpace(parametre.BelgeNo))
-                qb = qb.Where("BelgeNo LIKE @belgeNo", new DbParameter("@belgeNo", "%" + parametre.BelgeNo + "%"));
+                qb = qb.Where("BELGENO LIKE @belgeNo", new DbParameter("@belgeNo", "%" + parametre.BelgeNo + "%"));
             if (!string.IsNullOrWhiteSpace(parametre.SiparisNumarasi))
-                qb = qb.Where("SiparisNumarasi LIKE @siparisNumarasi", new DbParameter("@siparisNumarasi", "%" + parametre.SiparisNumarasi + "%"));
+                qb = qb.Where("SIPARISNO LIKE @siparisNumarasi", new DbParameter("@siparisNumarasi", "%" + parametre.SiparisNumarasi + "%"));
 
             if (!string.IsNullOrWhiteSpace(parametre.OzelKod))
                 qb = qb.Where("OzelKod LIKE @ozelKod", new DbParameter("@ozelKod", "%" + parametre.OzelKod + "%"));
@@ -63,12 +63,12 @@ IoC-Inversion of Control DI-Depedency Injection
             #region Proje No Filtre
             // ProjeNo is matched against SiparisNumarasi, not a separate column.
             if (!string.IsNullOrWhiteSpace(parametre.ProjeNo))
-                qb = qb.Where("SiparisNumarasi LIKE @projeNo", new DbParameter("@projeNo", "%" + parametre.ProjeNo + "%"));
+                qb = qb.Where("SIPARISNO LIKE @projeNo", new DbParameter("@projeNo", "%" + parametre.ProjeNo + "%"));
             #endregion
             #region Ülkeye Göre Filrtre
             // The country filter is matched against the Sube column.
             if (!string.IsNullOrWhiteSpace(parametre.Ulke))
-                qb = qb.Where("Sube LIKE @ulke", new DbParameter("@ulke", "%" + parametre.Ulke + "%"));
+                qb = qb.Where("ULKE LIKE @ulke", new DbParameter("@ulke", "%" + parametre.Ulke + "%"));
             #endregion
 
             return qb.ToList();
@@ -121,7 +121,7 @@ IoC-Inversion of Control DI-Depedency Injection
             // Each extra filter is added only when non-blank and matches anywhere in its column.
             if (!string.IsNullOrWhiteSpace(projeKodu))
             {
-                query = query + " AND ProjeKodu LIKE @projeKodu";
+                query = query + " AND PRJKOD LIKE @projeKodu";
                 parametreler.Add(new DbParameter("@projeKodu", "%" + projeKodu + "%"));
             }
 
@@ -133,13 +133,13 @@ IoC-Inversion of Control DI-Depedency Injection
 
             if (!string.IsNullOrWhiteSpace(siparisNo))
             {
-                query = query + " AND SiparisNumarasi LIKE @siparisNo";
+                query = query + " AND SIPARISNO LIKE @siparisNo";
                 parametreler.Add(new DbParameter("@siparisNo", "%" + siparisNo + "%"));
             }
 
             if (!string.IsNullOrWhiteSpace(belgeNo))
             {
-                query = query + " AND BelgeNo LIKE @belgeNo";
+                query = query + " AND BELGENO LIKE @belgeNo";
                 parametreler.Add(new DbParameter("@belgeNo", "%" + belgeNo + "%"));
             }
 
