@@ -21,16 +21,16 @@ namespace SOLRETOR.URETIM3.API.Business
             var query = Database.GetTable<OperasyonHareketi>().Select();
 
             if (parametreler.UretimId.HasValue)
-                query = query.Where($"{nameof(parametreler.UretimId)}={nameof(parametreler.UretimId)}", new DbParameter(nameof(parametreler.UretimId), parametreler.UretimId.Value));
+                query = query.Where($"URTREF = @{nameof(parametreler.UretimId)}", new DbParameter(nameof(parametreler.UretimId), parametreler.UretimId.Value));
 
             if (parametreler.IstasyonId.HasValue)
-                query = query.Where($"{nameof(parametreler.IstasyonId)}={nameof(parametreler.IstasyonId)}", new DbParameter(nameof(parametreler.IstasyonId), parametreler.IstasyonId.Value));
+                query = query.Where($"ISTID = @{nameof(parametreler.IstasyonId)}", new DbParameter(nameof(parametreler.IstasyonId), parametreler.IstasyonId.Value));
 
             if (parametreler.RotaId.HasValue)
-                query = query.Where($"{nameof(parametreler.RotaId)}={nameof(parametreler.RotaId)}", new DbParameter(nameof(parametreler.RotaId), parametreler.RotaId.Value));
+                query = query.Where($"ROTAID = @{nameof(parametreler.RotaId)}", new DbParameter(nameof(parametreler.RotaId), parametreler.RotaId.Value));
 
             if (parametreler.OperasyonId.HasValue)
-                query = query.Where($"{nameof(parametreler.OperasyonId)}={nameof(parametreler.OperasyonId)}", new DbParameter(nameof(parametreler.OperasyonId), parametreler.OperasyonId.Value));
+                query = query.Where($"OPRSID = @{nameof(parametreler.OperasyonId)}", new DbParameter(nameof(parametreler.OperasyonId), parametreler.OperasyonId.Value));
 
             return query.ToList();
         }
@@ -50,9 +50,9 @@ namespace SOLRETOR.URETIM3.API.Business
         public OperasyonHareketi SonOperasyonHareketiniAl(int uretimId, int operasyonId, int sira)
         {
             var tumParcaKayitlari = Database.GetTable<OperasyonHareketi>().Select()
-                                                                                .Where($"{nameof(uretimId)}={nameof(uretimId)}", new DbParameter(nameof(uretimId), uretimId))
-                                                                                .Where($"{nameof(operasyonId)}={nameof(operasyonId)}", new DbParameter(nameof(operasyonId), operasyonId))
-                                                                                .Where($"{nameof(sira)}={nameof(sira)}", new DbParameter(nameof(sira), sira))
+                                                                                .Where($"URTREF = @{nameof(uretimId)}", new DbParameter(nameof(uretimId), uretimId))
+                                                                                .Where($"OPRSID = @{nameof(operasyonId)}", new DbParameter(nameof(operasyonId), operasyonId))
+                                                                                .Where($"OPRSSIRA = @{nameof(sira)}", new DbParameter(nameof(sira), sira))
                                                                                 .ToList();
 
             // Equal timestamps are resolved by the higher Id, so two movements in the same instant

@@ -18,7 +18,7 @@ namespace SOLRETOR.URETIM3.API.Business
         public List<ParcaliUretim> UretimMamulIdIleBul(int mamulId)
         {
             return Database.GetTable<ParcaliUretim>()
-                .Select().Where("UretimMamulId = @UretimMamulId", new DbParameter("UretimMamulId", mamulId)).ToList();
+                .Select().Where("MAMULID = @UretimMamulId", new DbParameter("UretimMamulId", mamulId)).ToList();
         }
 
         public void Ekle(int uretimMamulId, int urtroyId, DateTime tarih, string aciklama,
@@ -115,15 +115,10 @@ namespace SOLRETOR.URETIM3.API.Business
                         // Var olan revize edilen miktara eklenen miktarımızı ekleyelim 
                         var revizeEdilenMiktar = item.RevizeEdilenMiktar.GetValueOrDefault() + kayitaKaydedilecek;
                         // Varolan kaydı güncelleyelim
-                        Database.ExecuteNonQuery($"UPDATE PARCALIURETIM SET RevizeEdilenMiktar = @RevizeEdilenMiktar WHERE Id = {item.Id}",
+                        Database.ExecuteNonQuery($"UPDATE PURETIM SET REVIZEMIKTAR = @RevizeEdilenMiktar WHERE ID = {item.Id}",
                             new DbParameter("RevizeEdilenMiktar", revizeEdilenMiktar));
                         returetilecek -= kayitaKaydedilecek;
                     }
-
-                    // Inserted after the loop with the same Id reset and MiktarOnay as the earlier
-                    // insert, so with both new output and rework the approved record is written
-                    // twice.
-                    Database.Insert(yeni);
                 }
             }
 
@@ -144,7 +139,7 @@ namespace SOLRETOR.URETIM3.API.Business
         public int OperasyonTamamlananMiktarAl(int urtroyId)
         {
             if (urtroyId <= 0) throw new ArgumentOutOfRangeException("URTROYID");
-            string query = $@"select SUM(MiktarOnay) FROM PARCALIURETIM WHERE URTROYID = {urtroyId}";
+            string query = $@"select SUM(MIKTAR) FROM PURETIM WHERE URTROYID = {urtroyId}";
             var result = Database.ExecuteScalar(query);
             // SUM returns NULL when the step has no records, reported as zero.
             if (result is DBNull) return 0;
@@ -156,15 +151,13 @@ namespace SOLRETOR.URETIM3.API.Business
         {
             if (mamulId <= 0) throw new ArgumentOutOfRangeException("mamulId");
             if (urtroyId <= 0) throw new ArgumentOutOfRangeException("URTROYID");
-            string query = $@"select IST.IstandartAdi AS IstasyonAdi,URTROY.Id AS UretimRotaOperasyonIstasyonId,URTROY.OperasyonSiraNumarasi AS OperasyonSiraNo,
-                              URTROY.OP_Kodu AS OperasyonKod
-	                          ,PU.MIKTAR AS MamulMiktari,PU.UretilenMiktar as MamulUretilenMiktari
-	                          ,(SELECT SUM(MiktarOnay) FROM PARCALIURETIM WHERE URTROYID = {urtroyId}) AS OnaylananMiktar
-	                          ,(SELECT SUM(MiktarRet) FROM PARCALIURETIM WHERE URTROYID = {urtroyId}) AS RetlenenMiktar
-                            from Uretim_RotaOperasyonIstasyon as URTROY WITH (NOLOCK)
-                            JOIN ISTGRP AS IST WITH (NOLOCK) ON IST.Id = URTROY.IstasyonId
-                            JOIN PARCALIURETIM AS PU WITH (NOLOCK) ON PU.URTROYID = URTROY.Id
-                            WHERE URTROY.Id = {urtroyId} AND URTROY.UretimReferansi = {mamulId}";
+            string query = $@"select PU.MIKTAR AS MamulMiktari
+	                          ,(SELECT SUM(MIKTAR) FROM PURETIM WHERE URTROYID = {urtroyId} AND MAMULID = {mamulId}) AS TamamlananMiktar
+	                          ,(SELECT SUM(RETMIKTAR) FROM PURETIM WHERE URTROYID = {urtroyId} AND MAMULID = {mamulId}) AS RetEdilenMiktar
+	                          ,(SELECT SUM(REVIZEMIKTAR) FROM PURETIM WHERE URTROYID = {urtroyId} AND MAMULID = {mamulId}) AS RevizeEdilenMiktar
+                            from URETIM_ROTA_OPERASYON_ISTASYON as URTROY WITH (NOLOCK)
+                            JOIN URETIMMAMUL AS PU WITH (NOLOCK) ON PU.UREF = URTROY.URETIM_REFERANSI
+                            WHERE URTROY.ID = {urtroyId} AND PU.ID = {mamulId}";
 
             var mamulResult = Database.Read<OperasyonMiktarBilgileri>(query);
             var result = mamulResult.FirstOrDefault();
@@ -177,7 +170,7 @@ namespace SOLRETOR.URETIM3.API.Business
         public int OperasyonTamamlananMiktarAl(int urtroyId, int mamulId)
         {
             if (urtroyId <= 0) throw new ArgumentOutOfRangeException("URTROYID");
-            string query = $@"select SUM(MiktarOnay) FROM PARCALIURETIM WHERE URTROYID={urtroyId} AND URUN_ID ={mamulId}";
+            string query = $@"select SUM(MIKTAR) FROM PURETIM WHERE URTROYID={urtroyId} AND MAMULID ={mamulId}";
             var result = Database.ExecuteScalar(query);
             if (result is DBNull) return 0;
             return (int)((double)result);

@@ -225,10 +225,10 @@ namespace SOLRETOR.URETIM3.API.Business
             // example 14:05.
             var parametre3 = new Core.MsSQL.DbParameter("Date", DateTime.Now.Date);
             var parametre4 = new Core.MsSQL.DbParameter("Time", DateTime.Now.ToString("HH:mm"));
-            // Start date and time are written only when the row's Durum equals the status just
-            // set. The CASE leaves them unchanged otherwise. The method returns true only when
+            // Start date and time are written only when the status just set is Basladi. The CASE
+            // leaves them unchanged otherwise. The method returns true only when
             // this second update also touches exactly one row.
-            uretimDurumeGoreBaslangicSaatiVeTarihiniGuncelle = Database.ExecuteNonQuery(string.Format("UPDATE URETIM SET BTARIH=CASE WHEN DRM={1} THEN @Date ELSE BTARIH END, BSAAT=CASE WHEN DRM={1} THEN @Time ELSE BSAAT END WHERE ID={0}", uretimId, (short)durum), parametre3, parametre4);
+            uretimDurumeGoreBaslangicSaatiVeTarihiniGuncelle = Database.ExecuteNonQuery(string.Format("UPDATE URETIM SET BTARIH=CASE WHEN DRM={1} THEN @Date ELSE BTARIH END, BSAAT=CASE WHEN DRM={1} THEN @Time ELSE BSAAT END WHERE ID={0}", uretimId, (short)UretimDurum.Basladi), parametre3, parametre4);
 
             return uretimDurumeGoreBaslangicSaatiVeTarihiniGuncelle == 1;
         }

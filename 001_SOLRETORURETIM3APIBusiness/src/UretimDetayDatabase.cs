@@ -81,13 +81,13 @@ namespace SOLRETOR.URETIM3.API.Business
 
             LOGOBirim logoBirim = logoBirimDatabase.BirimleriAl(Int32.Parse(uretim.LOGOFirmaNumarasi), new int[] { detayMalzemeEkleDto.BirimId }).FirstOrDefault();
 
-            string query = "INSERT INTO [dbo].[UretimDetay] ([MalzemeID], [MalzemeKod], [MalzemeAciklama], [MalzemeAciklama2], [MalzemeAciklama3],[SarfMiktar],[MalzemeBirimKod1],[MalzemeBirimKod1Carpan], [MalzemeBirimKod2Carpan], [MalzemeBirimRef],[MalzemeBirimLREF],[AmbarKod], [UretimId], [Kontrol], [MalzemeTipKod] )VALUES (@MalzemeID, @MalzemeKod, @MalzemeAciklama, @MalzemeAciklama2, @MalzemeAciklama3, @SarfMiktar, @MalzemeBirimKod1, @MalzemeBirimKod1Carpan, @MalzemeBirimKod2Carpan, @MalzemeBirimRef, @MalzemeBirimLREF, @AmbarKod, @UretimId, 0, @MalzemeTipKod )";
+            string query = "INSERT INTO [dbo].[URETIMDETAY] ([MalzemeID], [KOD], [ACK], [ACK2], [ACK3],[MIKTAR],[BIRIM],[MalzemeBirimKod1Carpan], [MalzemeBirimKod2Carpan], [MalzemeBirimRef],[BREF],[AMBAR], [URREF], [KONTROL], [MalzemeTipKod] )VALUES (@MalzemeID, @MalzemeKod, @MalzemeAciklama, @MalzemeAciklama2, @MalzemeAciklama3, @SarfMiktar, @MalzemeBirimKod1, @MalzemeBirimKod1Carpan, @MalzemeBirimKod2Carpan, @MalzemeBirimRef, @MalzemeBirimLREF, @AmbarKod, @UretimId, 0, @MalzemeTipKod )";
 
             DbParameter MalzemeID = new DbParameter("MalzemeID", logoMalzeme.Id),
                 MalzemeKod = new DbParameter("MalzemeKod", logoMalzeme.Kod),
                 MalzemeAciklama = new DbParameter("MalzemeAciklama", logoMalzeme.Aciklama),
-                MalzemeAciklama2 = new DbParameter("MalzemeAciklama2", logoMalzeme.Aciklama2),
-                MalzemeAciklama3 = new DbParameter("MalzemeAciklama3", logoMalzeme.Aciklama3),
+                MalzemeAciklama2 = new DbParameter("MalzemeAciklama2", logoMalzeme.Aciklama2 ?? string.Empty),
+                MalzemeAciklama3 = new DbParameter("MalzemeAciklama3", logoMalzeme.Aciklama3 ?? string.Empty),
                 SarfMiktar = new DbParameter("SarfMiktar", detayMalzemeEkleDto.Miktar),
                 MalzemeBirimKod1 = new DbParameter("MalzemeBirimKod1", logoBirim.CODE),
                 MalzemeBirimKod1Carpan = new DbParameter("MalzemeBirimKod1Carpan", logoBirim.CONVFACT1),
@@ -111,7 +111,7 @@ namespace SOLRETOR.URETIM3.API.Business
         {
             // Both ids are ints, so the interpolated text is numeric. Requiring UretimId stops
             // deleting a line that belongs to another order.
-            var query = $"DELETE [dbo].[UretimDetay] WHERE [UretimId] = {uretimId} AND [Id] = {detayId}";
+            var query = $"DELETE [dbo].[URETIMDETAY] WHERE [URREF] = {uretimId} AND [ID] = {detayId}";
             Database.ExecuteNonQuery(query);
 
             UretimDatabase uretimDatabase = new UretimDatabase(UretimCalismaVeritabani);
@@ -120,7 +120,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
         public void MiktarGuncelle(int id, double yeniMiktar)
         {
-            string query = "UPDATE [dbo].[UretimDetay] SET [SarfMiktar] = @SarfMiktar WHERE [Id] = @Id";
+            string query = "UPDATE [dbo].[URETIMDETAY] SET [MIKTAR] = @SarfMiktar WHERE [ID] = @Id";
             var SarfMiktar = new DbParameter("SarfMiktar", yeniMiktar);
             var Id = new DbParameter("Id", id);
 
@@ -137,7 +137,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
         public void FireMiktariGuncelle(int id, double fireMiktari)
         {
-            string query = "UPDATE [dbo].[UretimDetay] SET [FireMiktar] = @FireMiktar WHERE [Id] = @Id";
+            string query = "UPDATE [dbo].[URETIMDETAY] SET [FIREM] = @FireMiktar WHERE [ID] = @Id";
             var FireMiktar = new DbParameter("FireMiktar", fireMiktari);
             var Id = new DbParameter("Id", id);
 
@@ -176,7 +176,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
             // Empty strings replace missing second and third descriptions here, unlike the insert,
             // which passes them through as they are.
-            string query = $"UPDATE [dbo].[UretimDetay] SET [MalzemeId] = @MalzemeId, [MalzemeKod] = @MalzemeKod, [MalzemeAciklama] = @MalzemeAciklama, [MalzemeAciklama2] = @MalzemeAciklama2, [MalzemeAciklama3] =  @MalzemeAciklama3, [MalzemeBirimRef] = @MalzemeBirimRef, [MalzemeBirimLREF] = @MalzemeBirimLREF, [MalzemeBirimKod1] = @MalzemeBirimKod1 WHERE [Id] = {id}";
+            string query = $"UPDATE [dbo].[URETIMDETAY] SET [MalzemeID] = @MalzemeId, [KOD] = @MalzemeKod, [ACK] = @MalzemeAciklama, [ACK2] = @MalzemeAciklama2, [ACK3] =  @MalzemeAciklama3, [MalzemeBirimRef] = @MalzemeBirimRef, [BREF] = @MalzemeBirimLREF, [BIRIM] = @MalzemeBirimKod1 WHERE [ID] = {id}";
 
             DbParameter MalzemeID = new DbParameter("MalzemeID", logoMalzeme.Id),
                 MalzemeKod = new DbParameter("MalzemeKod", logoMalzeme.Kod),
@@ -196,7 +196,7 @@ namespace SOLRETOR.URETIM3.API.Business
         /// </summary>
         public void KontrolDurumGuncelle(int id, short kontrol)
         {
-            string query = $"UPDATE [dbo].[UretimDetay] SET [Kontrol] = {kontrol} WHERE [Id] = {id}";
+            string query = $"UPDATE [dbo].[URETIMDETAY] SET [KONTROL] = {kontrol} WHERE [ID] = {id}";
             Database.ExecuteNonQuery(query);
         }
     }

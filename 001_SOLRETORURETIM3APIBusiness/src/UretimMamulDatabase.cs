@@ -62,7 +62,7 @@ namespace SOLRETOR.URETIM3.API.Business
             // rejects, such as onay 0 and ret 5, leaves it unchanged.
             if (miktarOnay > 0)
             {
-                string queryMamul = $"UPDATE [dbo].[UretimMamul] SET [HerIkiGundeBirUretim] = 1 WHERE [Id] = {uretimMamulId}";
+                string queryMamul = $"UPDATE [dbo].[URETIMMAMUL] SET [HerIkiGundeBirUretim] = 1 WHERE [ID] = {uretimMamulId}";
                 Database.ExecuteNonQuery(queryMamul);
             }
         }
@@ -71,7 +71,7 @@ namespace SOLRETOR.URETIM3.API.Business
         {
             // The new value goes to HedefMiktar, the target amount, even though the parameter is
             // named SarfMiktar.
-            var query = "UPDATE [dbo].[UretimMamul] SET [HedefMiktar] = @SarfMiktar WHERE [Id] = @Id";
+            var query = "UPDATE [dbo].[URETIMMAMUL] SET [MIKTAR] = @SarfMiktar WHERE [ID] = @Id";
             var SarfMiktar = new DbParameter("SarfMiktar", yeniMiktar);
             var Id = new DbParameter("Id", id);
 
@@ -108,7 +108,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
             LOGOBirim logoBirim = malzemeBirimleri.First(x => x.LOGICALREF == birimId);
 
-            string query = $"UPDATE [dbo].[UretimMamul] SET [MalzemeId] = @MalzemeId, [MalzemeKod] = @MalzemeKod, [MalzemeAciklama] = @MalzemeAciklama, [MalzemeAciklama2] = @MalzemeAciklama2, [MalzemeAciklama3] =  @MalzemeAciklama3, [BirimRef] = @BirimRef, [BirimLREF] = @BirimLREF, [BirimKod] = @BirimKod WHERE [Id] = {id}";
+            string query = $"UPDATE [dbo].[URETIMMAMUL] SET [MREF] = @MalzemeId, [MKOD] = @MalzemeKod, [MACK] = @MalzemeAciklama, [MACK2] = @MalzemeAciklama2, [MACK3] =  @MalzemeAciklama3, [MBRSET] = @BirimRef, [MBREF] = @BirimLREF, [MBIRIM] = @BirimKod WHERE [ID] = {id}";
 
             DbParameter MalzemeID = new DbParameter("MalzemeID", logoMalzeme.Id),
                 MalzemeKod = new DbParameter("MalzemeKod", logoMalzeme.Kod),
