@@ -33,9 +33,9 @@ namespace SOLRETOR.URETIM3.API.Business
         public KontrolForm FirstOrDefault(KontrolFormModul modul, int formTanimId, int referansId)
         {
             KontrolForm kontrolForm = Database.GetTable<KontrolForm>().Select()
-                .Where("Modul = @modul", new MsSQL.DbParameter("@modul", modul))
-                .Where("FormTanimId = @formTanimId", new MsSQL.DbParameter("@formTanimId", formTanimId))
-                .Where("ReferansId = @referansId", new MsSQL.DbParameter("@referansId", referansId))
+                .Where("TUR = @modul", new MsSQL.DbParameter("@modul", modul))
+                .Where("FORMTANIMREF = @formTanimId", new MsSQL.DbParameter("@formTanimId", formTanimId))
+                .Where("UREF = @referansId", new MsSQL.DbParameter("@referansId", referansId))
                 .ToList().FirstOrDefault();
             if (kontrolForm == null)
                 return null;

@@ -22,8 +22,8 @@ namespace SOLRETOR.URETIM3.API.Business
         {
             var result = Database.GetTable<KontrolSevk>().Select()
                 .Where("Modul = @modul", new MsSQL.DbParameter("@modul", modul))
-                .Where("FormTanimId = @formTanimId", new MsSQL.DbParameter("@formTanimId", formTanimId))
-                .Where("ReferansId = @referansId", new MsSQL.DbParameter("@referansId", referansId))
+                .Where("FORMTANIMREF = @formTanimId", new MsSQL.DbParameter("@formTanimId", formTanimId))
+                .Where("UREF = @referansId", new MsSQL.DbParameter("@referansId", referansId))
                 .ToList();
 
             return result;
@@ -31,11 +31,11 @@ namespace SOLRETOR.URETIM3.API.Business
 
         /// <summary>
         /// Iade reads Durum 0 and every other type reads Durum 1. Sevk reads the SiparisSevk module
-        /// and every other type reads Sevkiyat. The order id is matched against FormTanimId.
+        /// and every other type reads Sevkiyat. The order id is matched against the line's reference (UREF).
         /// </summary>
         public List<KontrolSevkViewModel> SiparisIleSevkBilgileriAl(int siparisId, KontrolSevkOlusturmaTuru tur)
         {
-            string sql = "SELECT KontrolSevk.* FROM KontrolSevk WITH (NOLOCK) WHERE KontrolSevk.FormTanimId = @idParam AND KontrolSevk.Modul = @modul AND KontrolSevk.Durum = @durum";
+            string sql = "SELECT ID AS Id, LOGOFirmaNumarasi, MODUL AS Modul, FORMTANIMREF AS FormTanimiId, UREF AS ReferansId, TUR AS Tur, LOGICALREF AS MalzemeId, CODE AS Kod, NAME AS Aciklama, BIRIM AS Birim, MIKTAR AS Miktar, MIKTARKONTROL AS KontrolMiktari, ONAY AS Onay, EN AS En, BOY AS Boy, YUKSEKLIK AS Yukseklik, DESI AS Desi, ACK AS SatirAciklamasi FROM KONTROLSEVK WITH (NOLOCK) WHERE KONTROLSEVK.UREF = @idParam AND KONTROLSEVK.MODUL = @modul AND KONTROLSEVK.Durum = @durum";
             var idParam = new MsSQL.DbParameter("idParam", siparisId);
             var durum = new MsSQL.DbParameter("durum", (tur == KontrolSevkOlusturmaTuru.Iade) ? 0 : 1);
             var modul = new MsSQL.DbParameter("modul", (tur == KontrolSevkOlusturmaTuru.Sevk) ? (int) KontrolFormModul.Siparis : (int) KontrolFormModul.Sevkiyat);
@@ -45,11 +45,11 @@ namespace SOLRETOR.URETIM3.API.Business
         }
 
         /// <summary>
-        /// Same mapping as the order variant, with the production id matched against FormTanimId.
+        /// Same mapping as the order variant, with the production id matched against UREF.
         /// </summary>
         public List<KontrolSevkViewModel> UretimIleSevkBilgileriAl(int uretimId, KontrolSevkOlusturmaTuru tur)
         {
-            string sql = "SELECT KontrolSevk.* FROM KontrolSevk WITH (NOLOCK) WHERE KontrolSevk.FormTanimId = @idParam AND KontrolSevk.Modul = @modul AND KontrolSevk.Durum = @durum";
+            string sql = "SELECT ID AS Id, LOGOFirmaNumarasi, MODUL AS Modul, FORMTANIMREF AS FormTanimiId, UREF AS ReferansId, TUR AS Tur, LOGICALREF AS MalzemeId, CODE AS Kod, NAME AS Aciklama, BIRIM AS Birim, MIKTAR AS Miktar, MIKTARKONTROL AS KontrolMiktari, ONAY AS Onay, EN AS En, BOY AS Boy, YUKSEKLIK AS Yukseklik, DESI AS Desi, ACK AS SatirAciklamasi FROM KONTROLSEVK WITH (NOLOCK) WHERE KONTROLSEVK.UREF = @idParam AND KONTROLSEVK.MODUL = @modul AND KONTROLSEVK.Durum = @durum";
             var idParam = new MsSQL.DbParameter("idParam", uretimId);
             var durum = new MsSQL.DbParameter("durum", (tur == KontrolSevkOlusturmaTuru.Iade) ? 0 : 1);
             var modul = new MsSQL.DbParameter("modul", (tur == KontrolSevkOlusturmaTuru.Sevk) ? (int)KontrolFormModul.Siparis : (int)KontrolFormModul.Sevkiyat);
@@ -92,6 +92,7 @@ namespace SOLRETOR.URETIM3.API.Business
             {
                 // ACK is replaced with an empty string when null, before the insert.
                 item.ACK = (item.ACK ?? string.Empty);
+                item.OlusturmaTarihi = System.DateTime.Now;
                 bool sonuc = Database.Insert(item);
                 if (sonuc == false)
                 {

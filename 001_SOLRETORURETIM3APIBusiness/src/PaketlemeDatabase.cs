@@ -21,7 +21,7 @@ namespace SOLRETOR.URETIM3.API.Business
             {
                 try
                 {
-                    string sql = @"UPDATE RuntimeTanimliPaket SET KontrolMiktari=@KontrolMiktari WHERE Id=@Id";
+                    string sql = @"UPDATE TANIMLIPAKET SET KontrolMiktari=@KontrolMiktari WHERE ID=@Id";
 
                     foreach (var paket in tanimliPaketler)
                     {
@@ -62,13 +62,13 @@ namespace SOLRETOR.URETIM3.API.Business
                 throw new ArgumentOutOfRangeException("Üretim Id-si geçersiz.");
 
             // The id is an int, so joining it into the text cannot add other SQL.
-            string sql = @"SELECT TOP(1) Id,Genislik,Derinlik,Yukseklik,NetAgirlik,KontrolMiktari FROM RuntimeTanimliPaket WHERE UretimId=" + uretimId.ToString();
+            string sql = @"SELECT TOP(1) ID AS Id,PAKETID AS PaketId,PAKETBIRIMI AS PaketBirimi,KontrolMiktari FROM TANIMLIPAKET WHERE UretimId=" + uretimId.ToString();
 
             var paketler = Database.Read<TanimliPaketViewModel>(sql);
 
             // One content query runs per package; with TOP(1) that is at most one extra query.
             foreach (var paket in paketler)
-                paket.Icerikler = Database.GetTable<TanimliPaketIcerik>().Select().Where($"{nameof(PaketlemeViewModels.TanimliPaketViewModel.Id)}={paket.Id}").ToList();
+                paket.Icerikler = Database.GetTable<TanimliPaketIcerik>().Select().Where($"TPID={paket.Id}").ToList();
 
             return paketler;
         }
@@ -81,12 +81,12 @@ namespace SOLRETOR.URETIM3.API.Business
             if (projeId <= 0)
                 throw new ArgumentOutOfRangeException("Proje Id-si geçersiz.");
 
-            string sql = string.Format(@"SELECT TOP(1) Id,Genislik,Derinlik,Yukseklik,NetAgirlik,KontrolMiktari FROM RuntimeTanimliPaket WHERE ProjeId={0}", projeId);
+            string sql = string.Format(@"SELECT TOP(1) ID AS Id,PAKETID AS PaketId,PAKETBIRIMI AS PaketBirimi,KontrolMiktari FROM TANIMLIPAKET WHERE ProjeId={0}", projeId);
 
             var paketler = Database.Read<TanimliPaketViewModel>(sql);
 
             foreach (var paket in paketler)
-                paket.Icerikler = Database.GetTable<TanimliPaketIcerik>().Select().Where($"{nameof(PaketlemeViewModels.TanimliPaketViewModel.Id)}={paket.Id}").ToList();
+                paket.Icerikler = Database.GetTable<TanimliPaketIcerik>().Select().Where($"TPID={paket.Id}").ToList();
 
             return paketler;
         }
