@@ -54,7 +54,7 @@ namespace SOLRETOR.URETIM3.API.Business
             /* Forma ait alanları getir */
             var formAlanlari = Database.GetTable<ProsesKaliteFormAlan>()
                 .Select()
-                .Where($"ProsesKaliteFormId = {formTanimi.Id}")
+                .Where($"FORMID = {formTanimi.Id}")
                 .ToList()
                 .OrderBy(p => p.Sira)
                 .ToList();
@@ -67,7 +67,7 @@ namespace SOLRETOR.URETIM3.API.Business
             {
                 girilmisFormAlanDegerleri = Database.GetTable<ProsesKaliteFormDeger>()
                     .Select()
-                    .Where($"ProsesKaliteFormKaydiId = {kayitId.Value}")
+                    .Where($"KAYITID = {kayitId.Value}")
                     .ToList();
             }
 
@@ -101,7 +101,7 @@ namespace SOLRETOR.URETIM3.API.Business
                     // fields runs N extra queries.
                     var formAlanSecenekleri = Database.GetTable<ProsesKaliteFormAlanSecenek>()
                         .Select()
-                        .Where($"ProsesKaliteFormAlanId = {alan.AlanId}")
+                        .Where($"FORMALANID = {alan.AlanId}")
                         .ToList();
 
                     alan.Secenekler = formAlanSecenekleri.Select(p => p.Deger).ToList();
@@ -114,7 +114,7 @@ namespace SOLRETOR.URETIM3.API.Business
                     {
                         alan.Goruntuler = Database.GetTable<ProsesKaliteFormFotograf>()
                         .Select()
-                        .Where($"ProsesKaliteFormAlanDegerId = {alan.DegerId.Value}")
+                        .Where($"DEGERREF = {alan.DegerId.Value}")
                         .ToList();
                     }
                     else 
@@ -140,9 +140,9 @@ namespace SOLRETOR.URETIM3.API.Business
 
             // With a formId, only entries for that form are returned; without one, entries for
             // every form in the run are returned, newest KayitTarihi first.
-            string sql = $@"SELECT FK.Id, FK.UretimId, FK.FormId, F.FormAdi, FK.Status, F.MamulResimleriniGoruntule, F.OzellikleriGoruntule 
-						FROM ProsesKaliteFormKaydi FK RIGHT JOIN ProsesKaliteForm F ON FK.FormId = F.Id WHERE {(formId.HasValue ? "F.Id = @FormId AND " : string.Empty)}
-						UretimId = @UretimId ORDER BY KayitTarihi DESC";
+            string sql = $@"SELECT FK.ID AS Id, FK.KAYIT_TARIHI AS KayitTarihi, FK.KAYIT_KULID AS KaydedenKullaniciId, FK.DUZENLEME_TARIHI AS DuzenlemeTarihi, FK.DUZENLEME_KULID AS DuzenleyenKullaniciId, FK.STATUS AS Sonuc 
+						FROM PROSESKALITEFORMKAYDI FK RIGHT JOIN PROSESKALITEFORM F ON FK.FORMID = F.ID WHERE {(formId.HasValue ? "F.ID = @FormId AND " : string.Empty)}
+						URETIMID = @UretimId ORDER BY KAYIT_TARIHI DESC";
 
             var parametreler = new List<DbParameter>();
             parametreler.Add(new DbParameter("UretimId", uretimId));
@@ -191,7 +191,7 @@ namespace SOLRETOR.URETIM3.API.Business
                 // the UPDATE below, which uses the server's GETDATE() instead of DateTime.Now.
                 formKaydi.DuzenleyenKullaniciId = kullaniciId;
                 formKaydi.DuzenlenmeTarihi = DateTime.Now;
-                var sql = "UPDATE ProsesKaliteFormKaydi SET DuzenleyenKullaniciId = @DuzenleyenKullaniciId, DuzenlenmeTarihi = GETDATE(), Status = @Status WHERE Id = @Id";
+                var sql = "UPDATE PROSESKALITEFORMKAYDI SET DUZENLEME_KULID = @DuzenleyenKullaniciId, DUZENLEME_TARIHI = GETDATE(), STATUS = @Status WHERE ID = @Id";
                 int sonuc = Database.ExecuteNonQuery(sql,
                     new DbParameter("DuzenleyenKullaniciId", kullaniciId),
                     new DbParameter("Id", formKayitId),
@@ -227,7 +227,7 @@ namespace SOLRETOR.URETIM3.API.Business
                 }
                 else
                 {
-                    var sql = @"UPDATE ProsesKaliteFormDeger SET Deger = @Deger WHERE Id = @Id AND ProsesKaliteFormKaydiId = @KayitId";
+                    var sql = @"UPDATE PROSESKALITEFORMDEGER SET DEGER = @Deger WHERE ID = @Id AND KAYITID = @KayitId";
                     // The update also filters on the entry id, so a value id from another entry
                     // matches zero rows and throws instead of changing that entry's data.
                     bool sonuc = Database.ExecuteNonQuery(sql, new DbParameter("Deger", formAlan.Deger), new DbParameter("Id", formAlan.DegerId.Value), new DbParameter("KayitId", formKayitId)) == 1;
@@ -246,7 +246,7 @@ namespace SOLRETOR.URETIM3.API.Business
             
             var eskiListe = Database.GetTable<ProsesKaliteFormFotograf>()
                         .Select()
-                        .Where($"ProsesKaliteFormAlanDegerId = {degerRef}")
+                        .Where($"DEGERREF = {degerRef}")
                         .ToList();
 
             // Any incoming photo whose Id matches no stored photo for this value is inserted,

@@ -61,13 +61,13 @@ namespace SOLRETOR.URETIM3.API.Core.MsSQL
             var columnN = new List<string>();
             var columnNP = new List<string>();
             string others = string.Empty;
+            bool hasKey = _annotated.GetColumns().Any(c => c.IsKey);
 
             foreach (var column in _annotated.GetColumns())
             {
-                // A column qualifies if it is a key or its SQL or C# name ends in "Id"
-                // (case-sensitive). The last match in column order wins. With a key Id followed by
-                // BirimId, the statement outputs INSERTED.BirimId.
-                if ((column.IsKey || Regex.IsMatch(column.SqlName, "Id$")) || Regex.IsMatch(column.CSharpName, "Id$"))
+                // The key column is output. Without a key, a column qualifies if its SQL or C# name
+                // ends in "Id" (case-sensitive), and the last match in column order wins.
+                if (column.IsKey || (!hasKey && (Regex.IsMatch(column.SqlName, "Id$") || Regex.IsMatch(column.CSharpName, "Id$"))))
                 {
                     others = column.SqlName;
                 }
