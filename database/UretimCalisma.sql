@@ -417,3 +417,165 @@ CREATE TABLE PROSESKALITEFORMFOTOGRAF (
     ISIM NVARCHAR(200)
 )
 GO
+CREATE TABLE IST (
+    ID INT IDENTITY(1,1) PRIMARY KEY,
+    [NO] INT,
+    ACK NVARCHAR(100),
+    OZKOD NVARCHAR(50),
+    FAL SMALLINT,
+    YetkiliKullaniciId INT,
+    Durum INT,
+    MamulGrupId INT
+)
+GO
+CREATE TABLE OPERASYON (
+    ID INT IDENTITY(1,1) PRIMARY KEY,
+    [NO] INT,
+    ACK NVARCHAR(100),
+    FASON SMALLINT,
+    SURE INT
+)
+GO
+CREATE TABLE IstasyonDurumlari (
+    Id INT IDENTITY(1,1) PRIMARY KEY,
+    IstasyonId INT,
+    Durum INT,
+    Aktif BIT
+)
+GO
+CREATE TABLE IsEmirleri (
+    Id INT IDENTITY(1,1) PRIMARY KEY,
+    MamulGrupId INT,
+    LOGOFirmaNumarasi INT,
+    CariKod NVARCHAR(50),
+    ProjeId INT,
+    UretimId INT
+)
+GO
+CREATE TABLE IsEmirleriOperasyonlari (
+    Id INT IDENTITY(1,1) PRIMARY KEY,
+    IsEmriId INT,
+    IstasyonId INT,
+    AltOperasyonMu BIT,
+    Siralama INT,
+    LOGOOperasyonId INT,
+    SiraDurum NVARCHAR(50),
+    OncekiOperasyonDurumu SMALLINT,
+    OncekiOperasyon NVARCHAR(100),
+    OncekiIstasyon NVARCHAR(100),
+    UNO NVARCHAR(50),
+    UACK NVARCHAR(100),
+    BNO NVARCHAR(50),
+    SIPARISNO NVARCHAR(50),
+    DIZNO NVARCHAR(50),
+    PRJ NVARCHAR(50),
+    BTARIH DATETIME,
+    ETARIH DATETIME,
+    MREF INT,
+    MKOD NVARCHAR(50),
+    MACK NVARCHAR(100),
+    MBIRIM NVARCHAR(20),
+    MIKTAR FLOAT,
+    AMBAR NVARCHAR(20),
+    URTROYID INT,
+    OPRSID INT,
+    OPRS NVARCHAR(100),
+    ISLEM SMALLINT,
+    OPRSSIRA INT
+)
+GO
+CREATE TABLE IsEmirleriGunlukIsemriSureleri (
+    Id INT IDENTITY(1,1) PRIMARY KEY,
+    IsEmriOperasyonuId INT,
+    PersonelVeUretimSonuOperasyonu BIT
+)
+GO
+CREATE TABLE IsEmirleriAciklamalari (
+    Id INT IDENTITY(1,1) PRIMARY KEY,
+    IsEmrId INT,
+    Aciklama NVARCHAR(200)
+)
+GO
+-- On SQL Server this is a view whose definition is not part of this code; here it is a table
+-- with the columns the code reads.
+CREATE TABLE IstasyonIstatistikGorunumu (
+    KullaniciId INT,
+    IstasyonId INT,
+    FirmaNo INT,
+    IsEmriId INT,
+    OperasyonDurum INT,
+    IsEmriOperasyonuDurumu INT,
+    IsEmriOperasyonuId INT,
+    IstasyonAdi NVARCHAR(100),
+    OperasyonAdi NVARCHAR(100),
+    Siralama INT,
+    IstasyondakiIsEmriDurum INT,
+    UI1 INT,
+    UI2 INT,
+    IsEmriOperasyonuGercekBaslamaTarihi DATETIME,
+    OperasyonId INT,
+    IsEmirleriIcinToplamMiktar FLOAT,
+    MalzemeKodu NVARCHAR(50),
+    MalzemeIsmi NVARCHAR(100),
+    R1 FLOAT,
+    OperasyonPlanlananToplamSure INT,
+    LOGOIsEmriAciklama NVARCHAR(200),
+    S1 NVARCHAR(100), S2 NVARCHAR(100), S3 NVARCHAR(100), S4 NVARCHAR(100), S5 NVARCHAR(100),
+    S6 NVARCHAR(100), S7 NVARCHAR(100), S8 NVARCHAR(100), S9 NVARCHAR(100), S10 NVARCHAR(100),
+    IU1 INT, IU2 INT, IU4 INT, IU11 INT,
+    IR2 FLOAT,
+    IS1 NVARCHAR(50), IS2 NVARCHAR(100), IS3 NVARCHAR(50),
+    I7 INT, I8 INT, I9 INT, I10 INT,
+    D4 DATETIME,
+    IsEmriStokBaslamaTarihi DATETIME,
+    IsEmriStokBitisTarihi DATETIME,
+    IsEmriPlanlananBaslamaTarihi DATETIME,
+    IsEmriPlanlananBitisTarihi DATETIME,
+    IstasyonOperasyonDurduruldu BIT,
+    CariKod NVARCHAR(50),
+    CariIsmi NVARCHAR(100),
+    TerminTarihi DATETIME,
+    BUTUN_SIRALAMA INT
+)
+GO
+CREATE TABLE LG_UR_IORLINE (
+    LOGICALREF INT IDENTITY(1,1) PRIMARY KEY,
+    [ISTASYONREFLINE#0] INT,
+    [ISTASYONREFLINE#1] INT,
+    ISTRECORDREF INT,
+    ISPREVSTATION INT,
+    STATUS SMALLINT,
+    LINEEXP NVARCHAR(50),
+    INVOICELINEEXP NVARCHAR(50),
+    PROJECTREF INT,
+    ISORDER INT,
+    WSREF INT,
+    KULLANICIREF INT,
+    MamulId INT
+)
+GO
+CREATE TABLE LG_UR_WSSTATION (
+    LOGICALREF INT IDENTITY(1,1) PRIMARY KEY,
+    NAME NVARCHAR(100),
+    CODE NVARCHAR(50)
+)
+GO
+CREATE TABLE LG_UR_WSSTATIONROUTING (
+    LOGICALREF INT IDENTITY(1,1) PRIMARY KEY,
+    STATIONREF INT,
+    PREVWSREF INT,
+    STATUS SMALLINT,
+    LINEEXP NVARCHAR(50),
+    INVOICELINEEXP NVARCHAR(50),
+    PROJECTREF INT
+)
+GO
+CREATE TABLE LG_UR_IUK (
+    LOGICALREF INT IDENTITY(1,1) PRIMARY KEY,
+    ISTASYONREF INT,
+    KATREF INT,
+    KATSECIK SMALLINT,
+    KULLANICITIPI SMALLINT,
+    KULLANICIREF INT
+)
+GO

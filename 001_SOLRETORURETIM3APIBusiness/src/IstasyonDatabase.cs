@@ -16,9 +16,9 @@ namespace SOLRETOR.URETIM3.API.Business
 
             // Template for one status bucket: {0} is replaced by status 0 to 4 for the five UNION
             // branches below, so the text must contain no other format braces.
-            string filtre = "SELECT IstasyonDurumlari.Durum FROM IstasyonDurumlari WITH (NOLOCK) INNER JOIN Istasyonlar WITH (NOLOCK) ON " +
-                "Istasyonlar.Id = IstasyonDurumlari.IstasyonId INNER JOIN IsEmirleri WITH (NOLOCK) ON " +
-                "IsEmirleri.MamulGrupId = Istasyonlar.MamulGrupId WHERE IstasyonDurumlari.Aktif = 1 AND IstasyonDurumlari.Durum = {0}";
+            string filtre = "SELECT IsEmirleri.Id FROM IstasyonDurumlari WITH (NOLOCK) INNER JOIN IST WITH (NOLOCK) ON " +
+                "IST.ID = IstasyonDurumlari.IstasyonId INNER JOIN IsEmirleri WITH (NOLOCK) ON " +
+                "IsEmirleri.MamulGrupId = IST.MamulGrupId WHERE IstasyonDurumlari.Aktif = 1 AND IstasyonDurumlari.Durum = {0}";
 
             // Zero or negative ids mean "no filter". The same rule holds for projeId and uretimId.
             if (firmaNo.HasValue && firmaNo.Value > 0)
@@ -41,38 +41,38 @@ namespace SOLRETOR.URETIM3.API.Business
 
             // One UNION branch per operation-status bucket (0 and 5 together, then 1, 2, 3, 4), so
             // a station can appear once per bucket. {0} and {6} are both kullaniciId. The CASE
-            // turns the distinct job-order count into IsEmirleri, with 0 when nothing matches.
-            string sql = string.Format("SELECT Sayilar.* FROM (SELECT Istasyonlar.*, CASE WHEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) > 0 THEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) ELSE 0 END AS IsEmirleri " +
-                "FROM Istasyonlar WITH (NOLOCK) LEFT OUTER JOIN IstasyonIstatistikGorunumu WITH (NOLOCK) ON " +
-                "IstasyonIstatistikGorunumu.IsEmriId = Istasyonlar.Id WHERE (Istasyonlar.YetkiliKullaniciId = {0} " +
-                "AND Istasyonlar.Durum = 1) AND (IstasyonIstatistikGorunumu.OperasyonDurum IN(0, 5)) AND " +
+            // turns the distinct job-order count into the bucket's counter, with 0 when nothing
+            // matches.
+            string sql = string.Format("SELECT Sayilar.Id, Sayilar.Numara, Sayilar.Aciklama, Sayilar.OzelKod, Sayilar.Faaliyet, SUM(Sayilar.Beklemede) AS Beklemede, SUM(Sayilar.Basladi) AS Basladi, SUM(Sayilar.Tamamlandi) AS Tamamlandi, SUM(Sayilar.Durduruldu) AS Durduruldu, SUM(Sayilar.Park) AS Park FROM (SELECT IST.ID AS Id, IST.NO AS Numara, IST.ACK AS Aciklama, IST.OZKOD AS OzelKod, IST.FAL AS Faaliyet, IST.YetkiliKullaniciId, IST.MamulGrupId, CASE WHEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) > 0 THEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) ELSE 0 END AS Beklemede, 0 AS Basladi, 0 AS Tamamlandi, 0 AS Durduruldu, 0 AS Park " +
+                "FROM IST WITH (NOLOCK) LEFT OUTER JOIN IstasyonIstatistikGorunumu WITH (NOLOCK) ON " +
+                "IstasyonIstatistikGorunumu.IstasyonId = IST.ID WHERE (IST.YetkiliKullaniciId = {0} " +
+                "AND IST.Durum = 1) AND (IstasyonIstatistikGorunumu.OperasyonDurum IN(0, 5)) AND " +
                  "(IstasyonIstatistikGorunumu.IsEmriId IN ({1}) " +
-                "GROUP BY Istasyonlar.Id, Istasyonlar.YetkiliKullaniciId, " +
-                "Istasyonlar.Durum, Istasyonlar.MamulGrupId, Istasyonlar.Ad, Istasyonlar.Hacim UNION " +
-                "SELECT Istasyonlar.*, CASE WHEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) > 0 THEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) ELSE 0 END AS IsEmirleri " +
-                "FROM Istasyonlar WITH (NOLOCK) LEFT OUTER JOIN IstasyonIstatistikGorunumu WITH (NOLOCK) ON " +
-                "IstasyonIstatistikGorunumu.IsEmriId = Istasyonlar.Id WHERE (Istasyonlar.YetkiliKullaniciId = {0} " +
-                "AND Istasyonlar.Durum = 1) AND (IstasyonIstatistikGorunumu.OperasyonDurum IN(1)) AND " +
+                "GROUP BY IST.ID, IST.NO, IST.ACK, IST.OZKOD, IST.FAL, IST.YetkiliKullaniciId, IST.MamulGrupId UNION " +
+                "SELECT IST.ID AS Id, IST.NO AS Numara, IST.ACK AS Aciklama, IST.OZKOD AS OzelKod, IST.FAL AS Faaliyet, IST.YetkiliKullaniciId, IST.MamulGrupId, 0 AS Beklemede, CASE WHEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) > 0 THEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) ELSE 0 END AS Basladi, 0 AS Tamamlandi, 0 AS Durduruldu, 0 AS Park " +
+                "FROM IST WITH (NOLOCK) LEFT OUTER JOIN IstasyonIstatistikGorunumu WITH (NOLOCK) ON " +
+                "IstasyonIstatistikGorunumu.IstasyonId = IST.ID WHERE (IST.YetkiliKullaniciId = {0} " +
+                "AND IST.Durum = 1) AND (IstasyonIstatistikGorunumu.OperasyonDurum IN(1)) AND " +
                 "(IstasyonIstatistikGorunumu.IsEmriId IN ({2}) " +
-                "GROUP BY Istasyonlar.Id, Istasyonlar.YetkiliKullaniciId, Istasyonlar.Durum, Istasyonlar.MamulGrupId, Istasyonlar.Ad, Istasyonlar.Hacim " +
-                "UNION SELECT Istasyonlar.*, CASE WHEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) > 0 THEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) ELSE 0 END AS IsEmirleri " +
-                "FROM Istasyonlar WITH (NOLOCK) LEFT OUTER JOIN IstasyonIstatistikGorunumu WITH (NOLOCK) ON " +
-                "IstasyonIstatistikGorunumu.IsEmriId = Istasyonlar.Id WHERE (Istasyonlar.YetkiliKullaniciId = {0} " +
-                "AND Istasyonlar.Durum = 1) AND (IstasyonIstatistikGorunumu.OperasyonDurum IN(2)) AND " +
+                "GROUP BY IST.ID, IST.NO, IST.ACK, IST.OZKOD, IST.FAL, IST.YetkiliKullaniciId, IST.MamulGrupId " +
+                "UNION SELECT IST.ID AS Id, IST.NO AS Numara, IST.ACK AS Aciklama, IST.OZKOD AS OzelKod, IST.FAL AS Faaliyet, IST.YetkiliKullaniciId, IST.MamulGrupId, 0 AS Beklemede, 0 AS Basladi, CASE WHEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) > 0 THEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) ELSE 0 END AS Tamamlandi, 0 AS Durduruldu, 0 AS Park " +
+                "FROM IST WITH (NOLOCK) LEFT OUTER JOIN IstasyonIstatistikGorunumu WITH (NOLOCK) ON " +
+                "IstasyonIstatistikGorunumu.IstasyonId = IST.ID WHERE (IST.YetkiliKullaniciId = {0} " +
+                "AND IST.Durum = 1) AND (IstasyonIstatistikGorunumu.OperasyonDurum IN(2)) AND " +
                 "(IstasyonIstatistikGorunumu.IsEmriId IN ({3}) " +
-                "GROUP BY Istasyonlar.Id, Istasyonlar.YetkiliKullaniciId, Istasyonlar.Durum, Istasyonlar.MamulGrupId, Istasyonlar.Ad, Istasyonlar.Hacim " +
-                "UNION SELECT Istasyonlar.*, CASE WHEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) > 0 THEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) ELSE 0 END AS IsEmirleri " +
-                "FROM Istasyonlar WITH (NOLOCK) LEFT OUTER JOIN IstasyonIstatistikGorunumu WITH (NOLOCK) ON " +
-                "IstasyonIstatistikGorunumu.IsEmriId = Istasyonlar.Id WHERE (Istasyonlar.YetkiliKullaniciId = {0} " +
-                "AND Istasyonlar.Durum = 1) AND (IstasyonIstatistikGorunumu.OperasyonDurum IN(3)) AND " +
+                "GROUP BY IST.ID, IST.NO, IST.ACK, IST.OZKOD, IST.FAL, IST.YetkiliKullaniciId, IST.MamulGrupId " +
+                "UNION SELECT IST.ID AS Id, IST.NO AS Numara, IST.ACK AS Aciklama, IST.OZKOD AS OzelKod, IST.FAL AS Faaliyet, IST.YetkiliKullaniciId, IST.MamulGrupId, 0 AS Beklemede, 0 AS Basladi, 0 AS Tamamlandi, CASE WHEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) > 0 THEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) ELSE 0 END AS Durduruldu, 0 AS Park " +
+                "FROM IST WITH (NOLOCK) LEFT OUTER JOIN IstasyonIstatistikGorunumu WITH (NOLOCK) ON " +
+                "IstasyonIstatistikGorunumu.IstasyonId = IST.ID WHERE (IST.YetkiliKullaniciId = {0} " +
+                "AND IST.Durum = 1) AND (IstasyonIstatistikGorunumu.OperasyonDurum IN(3)) AND " +
                 "(IstasyonIstatistikGorunumu.IsEmriId IN ({4}) " +
-                "GROUP BY Istasyonlar.Id, Istasyonlar.YetkiliKullaniciId, Istasyonlar.Durum, Istasyonlar.MamulGrupId, Istasyonlar.Ad, Istasyonlar.Hacim " +
-                "UNION SELECT Istasyonlar.*, CASE WHEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) > 0 THEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) ELSE 0 END AS IsEmirleri " +
-                "FROM Istasyonlar WITH (NOLOCK) LEFT OUTER JOIN IstasyonIstatistikGorunumu WITH (NOLOCK) ON " +
-                "IstasyonIstatistikGorunumu.IsEmriId = Istasyonlar.Id WHERE (Istasyonlar.YetkiliKullaniciId = {0} " +
-                "AND Istasyonlar.Durum = 1) AND (IstasyonIstatistikGorunumu.OperasyonDurum IN(4)) AND " +
+                "GROUP BY IST.ID, IST.NO, IST.ACK, IST.OZKOD, IST.FAL, IST.YetkiliKullaniciId, IST.MamulGrupId " +
+                "UNION SELECT IST.ID AS Id, IST.NO AS Numara, IST.ACK AS Aciklama, IST.OZKOD AS OzelKod, IST.FAL AS Faaliyet, IST.YetkiliKullaniciId, IST.MamulGrupId, 0 AS Beklemede, 0 AS Basladi, 0 AS Tamamlandi, 0 AS Durduruldu, CASE WHEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) > 0 THEN COUNT(DISTINCT IstasyonIstatistikGorunumu.IsEmriId) ELSE 0 END AS Park " +
+                "FROM IST WITH (NOLOCK) LEFT OUTER JOIN IstasyonIstatistikGorunumu WITH (NOLOCK) ON " +
+                "IstasyonIstatistikGorunumu.IstasyonId = IST.ID WHERE (IST.YetkiliKullaniciId = {0} " +
+                "AND IST.Durum = 1) AND (IstasyonIstatistikGorunumu.OperasyonDurum IN(4)) AND " +
                 "(IstasyonIstatistikGorunumu.IsEmriId IN ({5}) " +
-                "GROUP BY Istasyonlar.Id, Istasyonlar.YetkiliKullaniciId, Istasyonlar.Durum, Istasyonlar.MamulGrupId, Istasyonlar.Ad, Istasyonlar.Hacim) Sayilar " +
+                "GROUP BY IST.ID, IST.NO, IST.ACK, IST.OZKOD, IST.FAL, IST.YetkiliKullaniciId, IST.MamulGrupId) Sayilar " +
                 "WHERE Sayilar.YetkiliKullaniciId = {6}",
                 new object[] { kullaniciId, string.Format(filtre, 0), string.Format(filtre, 1), string.Format(filtre, 2), string.Format(filtre, 3), string.Format(filtre, 4), kullaniciId });
 
@@ -89,6 +89,9 @@ namespace SOLRETOR.URETIM3.API.Business
                 sql += string.Format(" AND EXISTS ({0} AND IsEmirleri.ProjeId = {1})", isEmriAltSorgusu, projeId);
             if (uretimId.HasValue && uretimId.Value > 0)
                 sql += string.Format(" AND EXISTS ({0} AND IsEmirleri.UretimId = {1})", isEmriAltSorgusu, uretimId);
+
+            // One row per station, with the counts of its status buckets added up.
+            sql += " GROUP BY Sayilar.Id, Sayilar.Numara, Sayilar.Aciklama, Sayilar.OzelKod, Sayilar.Faaliyet";
 
             return Database.Read<IstasyonIstatistikViewModel>(sql, parametreler.ToArray());
         }
@@ -112,14 +115,14 @@ namespace SOLRETOR.URETIM3.API.Business
 
             // Ids of zero or less skip the filter. Only positive values are inlined into the SQL.
             if (uretimId.HasValue && uretimId.Value > 0)
-                filtreSql += $" AND IsEmirleri.UretimId = {uretimId.Value}";
+                filtreSql += $" AND IstasyonIstatistikGorunumu.IsEmriId IN (SELECT IsEmirleri.Id FROM IsEmirleri WHERE IsEmirleri.UretimId = {uretimId.Value})";
 
             if (projeId.HasValue && projeId.Value > 0)
-                filtreSql += $" AND IsEmirleri.ProjeId = {projeId.Value}";
+                filtreSql += $" AND IstasyonIstatistikGorunumu.IsEmriId IN (SELECT IsEmirleri.Id FROM IsEmirleri WHERE IsEmirleri.ProjeId = {projeId.Value})";
 
             if (!string.IsNullOrWhiteSpace(cariKod))
             {
-                filtreSql += " AND IsEmirleri.CariKod LIKE @cariKod";
+                filtreSql += " AND IstasyonIstatistikGorunumu.IsEmriId IN (SELECT IsEmirleri.Id FROM IsEmirleri WHERE IsEmirleri.CariKod LIKE @cariKod)";
                 parametreler.Add(new MsSQL.DbParameter("@cariKod", cariKod));
             }
 
@@ -282,7 +285,9 @@ ORDER BY T.BUTUN_SIRALAMA ASC";
 
             string sql = @"
 SELECT 
-    IsEmirleriOperasyonlari.* 
+    IsEmirleriOperasyonlari.SiraDurum, IsEmirleriOperasyonlari.OncekiOperasyonDurumu, IsEmirleriOperasyonlari.OncekiOperasyon, IsEmirleriOperasyonlari.OncekiIstasyon,
+    IsEmirleriOperasyonlari.Id AS ID, UNO, UACK, BNO, SIPARISNO, DIZNO, PRJ, BTARIH, ETARIH, MREF, MKOD, MACK, MBIRIM, MIKTAR, AMBAR,
+    URTROYID, OPRSID, OPRS, ISLEM, OPRSSIRA, IsEmirleriOperasyonlari.IstasyonId
 FROM 
     IsEmirleriOperasyonlari WITH (NOLOCK) 
         INNER JOIN IsEmirleri WITH (NOLOCK) ON 

@@ -43,17 +43,12 @@ namespace SOLRETOR.URETIM3.API.Business
 
             if (projeId.HasValue && projeId.Value > 0)
                 istasyonlariAlSorgusu1 += string.Format(" AND [PROJECTREF] = {0}", projeId);
-                
-            istasyonlariAlSorgusu1 += 
-            @"
-            ORDER BY [ISORDER] ASC
-            ";
 
-            // The outer format uses only {0} and {1}, so only the first two inner queries are
-            // joined; the rest of the arguments are not used.
-            string sql = string.Format(@" SELECT * FROM ({0})  t0  INNER JOIN ({1}) t1 ON t0.Id = t1.Id
+            // The outer format uses {0} and {1}, so only the first two inner queries are joined,
+            // and {5}, the user; the other arguments are not used.
+            string sql = string.Format(@" SELECT t0.Id AS Id, t0.Name AS Aciklama FROM ({0})  t0  INNER JOIN ({1}) t1 ON t0.Id = t1.Id
             INNER JOIN [LG_UR_IORLINE] ON [LG_UR_IORLINE].[WSREF] = t0.Id
-            WHERE [LG_UR_IORLINE].[STATUS]=1",
+            WHERE [LG_UR_IORLINE].[STATUS]=1 AND [LG_UR_IORLINE].[KULLANICIREF] = {5}",
                 string.Format(istasyonlariAlSorgusu1, 0),
                 string.Format(istasyonlariAlSorgusu1, 1),
                 string.Format(istasyonlariAlSorgusu1, 2),
@@ -77,6 +72,8 @@ namespace SOLRETOR.URETIM3.API.Business
             if (projeId.HasValue && projeId.Value > 0)
                 sql += string.Format(" AND {0}[PROJECTREF] = {1}", tabloOneki, projeId);
 
+            sql += " ORDER BY [LG_UR_IORLINE].[ISORDER] ASC";
+
             return Database.Read<OperasyonIstatistikViewModel>(sql).ToList();
         }
 
@@ -87,7 +84,7 @@ namespace SOLRETOR.URETIM3.API.Business
         {
             return Database.GetTable<Operasyon>()
                 .Select()
-                .Where("[LOGICALREF] = @OPERASYON", new DbParameter("@OPERASYON", operasyonId))
+                .Where("[ID] = @OPERASYON", new DbParameter("@OPERASYON", operasyonId))
                 .ToList()
                 .FirstOrDefault();
         }
@@ -115,6 +112,7 @@ namespace SOLRETOR.URETIM3.API.Business
             [LG_UR_WSSTATION].[NAME] AS [Adi],
             [LG_UR_WSSTATION].[CODE] AS [Kod], 
             CAST(MAX(CASE WHEN [LG_UR_IORLINE].[KULLANICIREF] = {0} THEN 1 ELSE 0 END ) AS BIT) AS [Secim],
+            MAX([LG_UR_IORLINE].[MamulId]) AS [MamulId],
             1 AS [Cins] -- (1=Kaynak, 2=Yönlendirme)
             FROM [LG_UR_IORLINE] 
             INNER JOIN [LG_UR_WSSTATION] ON [LG_UR_IORLINE].[WSREF] = [LG_UR_WSSTATION].[LOGICALREF]
@@ -128,6 +126,7 @@ namespace SOLRETOR.URETIM3.API.Business
             [LG_UR_WSSTATION].[NAME] AS [Adi], 
             [LG_UR_WSSTATION].[CODE] AS [Kod], 
             CAST(MAX(CASE WHEN UYK.[KULLANICIREF] = {1} THEN 1 ELSE 0 END ) AS BIT) AS [Secim],
+            (SELECT MAX(L.[MamulId]) FROM [LG_UR_IORLINE] L WHERE L.[WSREF] = @OPERASYON) AS [MamulId],
             2 AS [Cins] -- (1=Kaynak, 2=Yönlendirme)
             FROM [LG_UR_WSSTATIONROUTING]
             INNER JOIN [LG_UR_WSSTATION] ON [LG_UR_WSSTATIONROUTING].[STATIONREF] = [LG_UR_WSSTATION].[LOGICALREF]

@@ -551,9 +551,11 @@ namespace SqlServerStandIn
             var parts = new List<string>();
             var current = new StringBuilder();
             char quote = '\0';
-            foreach (char ch in sql)
+            for (int i = 0; i < sql.Length; i++)
             {
+                char ch = sql[i];
                 if (quote != '\0') { if (ch == quote) quote = '\0'; }
+                else if (ch == '-' && i + 1 < sql.Length && sql[i + 1] == '-') quote = '\n';
                 else if (ch == '\'' || ch == '"') quote = ch;
                 else if (ch == '[') quote = ']';
                 else if (ch == ';') { parts.Add(current.ToString()); current.Clear(); continue; }
