@@ -50,11 +50,13 @@ namespace SqlServerStandIn
 
         public Server(string dataDir, IEnumerable<KeyValuePair<string, string>> scripts)
         {
+            scripts = scripts.ToList();
             _dataDir = Path.GetFullPath(dataDir);
             Directory.CreateDirectory(_dataDir);
+            var fresh = scripts.Select(s => s.Key.ToUpperInvariant()).Where(c => !File.Exists(CatalogPath(c))).ToHashSet();
             foreach (var script in scripts)
             {
-                if (File.Exists(CatalogPath(script.Key))) continue;
+                if (!fresh.Contains(script.Key.ToUpperInvariant())) continue;
                 var session = new Session(this, null, script.Key);
                 foreach (var batch in Regex.Split(File.ReadAllText(script.Value), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
                     if (batch.Trim().Length > 0)

@@ -107,6 +107,7 @@ namespace SOLRETOR.URETIM3.API.Tests
             Client.Dispose();
             Factory.Dispose();
             _server.Stop();
+            try { Directory.Delete(_data, true); } catch (IOException) { }
         }
     }
 
