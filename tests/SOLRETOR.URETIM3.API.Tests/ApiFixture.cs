@@ -53,6 +53,15 @@ namespace SOLRETOR.URETIM3.API.Tests
 
         public string ConnectionString(string catalog) => $"Server=127.0.0.1,{_server.Port};Initial Catalog={catalog};User Id=sa;Password=x;";
 
+        public static int FreePort()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
         public static StringContent Json(object body) => new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
 
         /// <summary>Inserts one row from the object's properties and returns its identity, if any.</summary>

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -17,19 +16,10 @@ namespace SOLRETOR.URETIM3.API.Tests
             _api = api;
         }
 
-        private static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
         [Fact]
         public void TriggerDeliversBodyToEveryHookAndLogsEachOutcome()
         {
-            int open = FreePort(), closed = FreePort();
+            int open = ApiFixture.FreePort(), closed = ApiFixture.FreePort();
             var listener = new HttpListener();
             listener.Prefixes.Add($"http://127.0.0.1:{open}/");
             listener.Start();

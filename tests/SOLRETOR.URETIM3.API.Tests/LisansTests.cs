@@ -1,6 +1,5 @@
 using System;
 using System.Net;
-using System.Net.Sockets;
 using SOLRETOR.URETIM3.API.Core.Consts;
 using SOLRETOR.URETIM3.API.Core.Cryptography;
 using SOLRETOR.URETIM3.API.Core.License;
@@ -21,19 +20,10 @@ namespace SOLRETOR.URETIM3.API.Tests
             Stubs.Strings.CryptoDataKey = "key chosen by the test";
         }
 
-        private static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
         [Fact]
         public void RefusingServiceGivesNoLicenceNoCompanyNoDealerAndRefusesUpload()
         {
-            int port = FreePort();
+            int port = ApiFixture.FreePort();
             var service = LisansServisStandIn.Program.Start(port);
             Settings.LISANS_SERVIS_URL = $"http://localhost:{port}/api/";
             try
@@ -59,7 +49,7 @@ namespace SOLRETOR.URETIM3.API.Tests
         [Fact]
         public void UnreachableServiceFallsBackToTheCache()
         {
-            Settings.LISANS_SERVIS_URL = $"http://localhost:{FreePort()}/api/";
+            Settings.LISANS_SERVIS_URL = $"http://localhost:{ApiFixture.FreePort()}/api/";
             Assert.Equal("0", _api.Client.GetStringAsync($"api/Lisans/Durum/SN-NONE?{Anahtar}").Result);
 
             new Lisans { SERINO = "SN-TRIAL", LSN = LisansConst.DENEME, TARIH = "01-01-2026" }.SaveCache();

@@ -6,6 +6,7 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
     public class FormTanimi
     {
         public bool IsDeleted { get; set; }
+
         [Column("ID")]
         public int Id { get; set; }
 

@@ -14,6 +14,7 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
         public int Id { get; set; }
 
         public bool IsDeleted { get; set; }
+
         [Column("ACK")]
         public string Aciklama { get; set; }
 
