@@ -52,7 +52,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
 
         /// <summary>
-        /// Same as ToList, but limited to reasons for one GerekceIslem.
+        /// Same as ToList, but limited to reasons whose GerekceIslem shares a flag with islem.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<Gerekce> ToList(GerekceIslem islem)
@@ -63,7 +63,7 @@ namespace SOLRETOR.URETIM3.API.Business
             var data = Database
               .GetTable<Gerekce>()
               .Select()
-              .Where("ISLEM = @" + nameof(Gerekce.Islem), new DbParameter(nameof(Gerekce.Islem), islem))
+              .Where("(ISLEM & @" + nameof(Gerekce.Islem) + ") <> 0", new DbParameter(nameof(Gerekce.Islem), islem))
               .Where(nameof(Gerekce.IsDeleted) + " = @" + nameof(Gerekce.IsDeleted), new DbParameter(nameof(Gerekce.IsDeleted), false))
               .ToList();
 

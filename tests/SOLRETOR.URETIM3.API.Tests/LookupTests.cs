@@ -53,14 +53,16 @@ namespace SOLRETOR.URETIM3.API.Tests
         {
             int baslat = _api.Insert(W, "GEREKCE", new { ACK = "Malzeme yok", TUR = (short)5, ZORUNLU = true, ISLEM = (short)1, VTEXT = "" });
             _api.Insert(W, "GEREKCE", new { ACK = "Ariza", TUR = (short)0, ZORUNLU = false, ISLEM = (short)2, VTEXT = "" });
-            _api.Insert(W, "GEREKCE", new { ACK = "Silinmis", TUR = (short)0, ZORUNLU = false, ISLEM = (short)1, VTEXT = "", IsDeleted = true });
+            _api.Insert(W, "GEREKCE", new { ACK = "Mola", TUR = (short)0, ZORUNLU = false, ISLEM = (short)3, VTEXT = "" });
+            _api.Insert(W, "GEREKCE", new { ACK = "Silinmis", TUR = (short)0, ZORUNLU = false, ISLEM = (short)3, VTEXT = "", IsDeleted = true });
             _api.Insert(W, "GEREKCESECENEK", new { GREF = baslat, ACK = "Sac" });
             _api.Insert(W, "GEREKCESECENEK", new { GREF = baslat, ACK = "Eski", IsDeleted = true });
             var all = _api.Get("api/Gerekce");
             Assert.Contains(all, g => (string)g["aciklama"] == "Ariza");
             Assert.DoesNotContain(all, g => (string)g["aciklama"] == "Silinmis");
-            var starts = _api.Get("api/Gerekce/1");
-            Assert.All(starts, g => Assert.Equal(1, (int)g["islem"]));
+            var starts = _api.Get("api/Gerekce/Baslat");
+            Assert.Equal(new[] { "Malzeme yok", "Mola" }, starts.Select(g => (string)g["aciklama"]).OrderBy(a => a));
+            Assert.Equal(new[] { "Ariza", "Mola" }, _api.Get("api/Gerekce/Durdur").Select(g => (string)g["aciklama"]).OrderBy(a => a));
             var malzeme = starts.Single(g => (string)g["aciklama"] == "Malzeme yok");
             Assert.Equal(new[] { "Sac" }, malzeme["degerler"].Select(d => (string)d["aciklama"]));
         }

@@ -71,7 +71,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
                 }
             }
 
-            // No licence from the service or cache is reported as Firma rather than as an error.
+            // No licence from the service or cache is reported as LisansYok rather than as an error.
             if (lisans == null)
             {
                 return LisansStatu.LisansYok;
