@@ -10,6 +10,11 @@ namespace SOLRETOR.URETIM3.API.Business
     {
         public KontrolSevkDatabase(string database) : base(database) { }
 
+        /// <summary>
+        /// Shipment-check lines of one reference, module and Durum, under the view model's names.
+        /// </summary>
+        private const string SevkSatirlariSorgusu = "SELECT ID AS Id, LOGOFirmaNumarasi, MODUL AS Modul, FORMTANIMREF AS FormTanimiId, UREF AS ReferansId, TUR AS Tur, LOGICALREF AS MalzemeId, CODE AS Kod, NAME AS Aciklama, BIRIM AS Birim, MIKTAR AS Miktar, MIKTARKONTROL AS KontrolMiktari, ONAY AS Onay, EN AS En, BOY AS Boy, YUKSEKLIK AS Yukseklik, DESI AS Desi, ACK AS SatirAciklamasi FROM KONTROLSEVK WITH (NOLOCK) WHERE KONTROLSEVK.UREF = @idParam AND KONTROLSEVK.MODUL = @modul AND KONTROLSEVK.Durum = @durum";
+
         public KontrolSevk FirstOrDefault(int id)
         {
             return Database.GetTable<KontrolSevk>().Select().Where("Id = @id", new MsSQL.DbParameter("@id", id)).ToList().FirstOrDefault();
@@ -30,12 +35,12 @@ namespace SOLRETOR.URETIM3.API.Business
         }
 
         /// <summary>
-        /// Iade reads Durum 0 and every other type reads Durum 1. Sevk reads the SiparisSevk module
+        /// Iade reads Durum 0 and every other type reads Durum 1. Sevk reads the Siparis module
         /// and every other type reads Sevkiyat. The order id is matched against the line's reference (UREF).
         /// </summary>
         public List<KontrolSevkViewModel> SiparisIleSevkBilgileriAl(int siparisId, KontrolSevkOlusturmaTuru tur)
         {
-            string sql = "SELECT ID AS Id, LOGOFirmaNumarasi, MODUL AS Modul, FORMTANIMREF AS FormTanimiId, UREF AS ReferansId, TUR AS Tur, LOGICALREF AS MalzemeId, CODE AS Kod, NAME AS Aciklama, BIRIM AS Birim, MIKTAR AS Miktar, MIKTARKONTROL AS KontrolMiktari, ONAY AS Onay, EN AS En, BOY AS Boy, YUKSEKLIK AS Yukseklik, DESI AS Desi, ACK AS SatirAciklamasi FROM KONTROLSEVK WITH (NOLOCK) WHERE KONTROLSEVK.UREF = @idParam AND KONTROLSEVK.MODUL = @modul AND KONTROLSEVK.Durum = @durum";
+            string sql = SevkSatirlariSorgusu;
             var idParam = new MsSQL.DbParameter("idParam", siparisId);
             var durum = new MsSQL.DbParameter("durum", (tur == KontrolSevkOlusturmaTuru.Iade) ? 0 : 1);
             var modul = new MsSQL.DbParameter("modul", (tur == KontrolSevkOlusturmaTuru.Sevk) ? (int) KontrolFormModul.Siparis : (int) KontrolFormModul.Sevkiyat);
@@ -49,7 +54,7 @@ namespace SOLRETOR.URETIM3.API.Business
         /// </summary>
         public List<KontrolSevkViewModel> UretimIleSevkBilgileriAl(int uretimId, KontrolSevkOlusturmaTuru tur)
         {
-            string sql = "SELECT ID AS Id, LOGOFirmaNumarasi, MODUL AS Modul, FORMTANIMREF AS FormTanimiId, UREF AS ReferansId, TUR AS Tur, LOGICALREF AS MalzemeId, CODE AS Kod, NAME AS Aciklama, BIRIM AS Birim, MIKTAR AS Miktar, MIKTARKONTROL AS KontrolMiktari, ONAY AS Onay, EN AS En, BOY AS Boy, YUKSEKLIK AS Yukseklik, DESI AS Desi, ACK AS SatirAciklamasi FROM KONTROLSEVK WITH (NOLOCK) WHERE KONTROLSEVK.UREF = @idParam AND KONTROLSEVK.MODUL = @modul AND KONTROLSEVK.Durum = @durum";
+            string sql = SevkSatirlariSorgusu;
             var idParam = new MsSQL.DbParameter("idParam", uretimId);
             var durum = new MsSQL.DbParameter("durum", (tur == KontrolSevkOlusturmaTuru.Iade) ? 0 : 1);
             var modul = new MsSQL.DbParameter("modul", (tur == KontrolSevkOlusturmaTuru.Sevk) ? (int)KontrolFormModul.Siparis : (int)KontrolFormModul.Sevkiyat);
