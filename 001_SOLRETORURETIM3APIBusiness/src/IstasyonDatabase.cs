@@ -128,8 +128,8 @@ namespace SOLRETOR.URETIM3.API.Business
 
             if (durumlar.HasValue)
             {
-                // Maps each requested flag to its OperasyonDurumu value. For example, DevamEdiyor
-                // with Beklemede set gives "IN (DEVAMEDIYOR, BEKLEMEDE)" as integers.
+                // Maps each requested flag to its OperasyonDurumu value. For example, Basladi
+                // with Beklemede set gives "IN (Baslatildi, Beklemede)" as integers.
                 var izinliDurumlar = new List<int>();
 
                 if (durumlar.Value.HasFlag(OperasyonDurumuFlag.BaslamadiVeya))

@@ -202,7 +202,7 @@ namespace SOLRETOR.URETIM3.API.Business
                 if (sonuc == 0) throw new CriticalSqlResultException("Güncelleme esnasında bilinmeyen bir hata meydana geldi!");
             }
 
-            // ResimSec and Gorsel fields are never written as values, so they get no value row on
+            // ResimSec and SabitGoruntu fields are never written as values, so they get no value row on
             // insert or update.
             var alanlar = form.AlanVeDegerler.Where(p => p.AlanTuru != ProsesKaliteFormAlanTuru.ResimSec && p.AlanTuru != ProsesKaliteFormAlanTuru.SabitGoruntu);
             foreach (var formAlan in alanlar)
