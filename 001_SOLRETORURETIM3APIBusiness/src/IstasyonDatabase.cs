@@ -266,10 +266,11 @@ ORDER BY T.BUTUN_SIRALAMA ASC";
         }
 
         /// <summary>
-        /// Lists top-level operations (AltOperasyonMu = 0) at a station for one company, in their
-        /// Siralama order. Project and customer-code filters follow the same rules as above.
+        /// Lists top-level operations (AltOperasyonMu = 0) at a station the user is responsible for,
+        /// for one company, in their Siralama order. Project and customer-code filters follow the
+        /// same rules as above.
         /// </summary>
-        public List<IstasyonSiradaBekleyenIsEmri> OncekiOperasyonuBekleyenOperasyonlar(int firmaNo, int istasyonId, int? projeId, string cariKod)
+        public List<IstasyonSiradaBekleyenIsEmri> OncekiOperasyonuBekleyenOperasyonlar(int kullaniciId, int firmaNo, int istasyonId, int? projeId, string cariKod)
         {
             string filtreSql = string.Empty;
             var parametreler = new List<MsSQL.DbParameter>();
@@ -294,6 +295,7 @@ FROM
             IsEmirleri.Id = IsEmirleriOperasyonlari.IsEmriId 
 WHERE 
 	IsEmirleriOperasyonlari.IstasyonId = @istasyonId AND
+    IsEmirleriOperasyonlari.IstasyonId IN (SELECT IST.ID FROM IST WITH (NOLOCK) WHERE IST.YetkiliKullaniciId = @kullaniciId) AND
     IsEmirleriOperasyonlari.AltOperasyonMu = 0 AND
     IsEmirleri.LOGOFirmaNumarasi = @firmaNo " + filtreSql + @"
 ORDER BY 
@@ -302,6 +304,7 @@ ORDER BY
 
             parametreler.Insert(0, new MsSQL.DbParameter("@istasyonId", istasyonId));
             parametreler.Insert(0, new MsSQL.DbParameter("@firmaNo", firmaNo));
+            parametreler.Insert(0, new MsSQL.DbParameter("@kullaniciId", kullaniciId));
 
             return Database.Read<IstasyonSiradaBekleyenIsEmri>(sql, parametreler.ToArray());
         }

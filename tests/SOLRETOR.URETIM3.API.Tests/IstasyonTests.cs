@@ -83,7 +83,8 @@ namespace SOLRETOR.URETIM3.API.Tests
         [Fact]
         public void JobsWaitingAtAStationAreListedInOrder()
         {
-            int istasyon = 7301;
+            int istasyon = _api.Insert(W, "IST", new { NO = 3, ACK = "Boya", YetkiliKullaniciId = _api.UserId, Durum = 1, MamulGrupId = 7302 });
+            int others = _api.Insert(W, "IST", new { NO = 4, ACK = "Boya-2", YetkiliKullaniciId = OtherUser, Durum = 1, MamulGrupId = 7302 });
             int e1 = IsEmri(7302, "W-A", 51, 601), e2 = IsEmri(7302, "W-B", 52, 602);
             _api.Insert(W, "IsEmirleriOperasyonlari", new { IsEmriId = e1, IstasyonId = istasyon, AltOperasyonMu = false, Siralama = 2, UNO = "U-601", OncekiIstasyon = "Kesim", OncekiOperasyonDurumu = (short)1, MIKTAR = 4.0, BTARIH = new DateTime(2026, 9, 2) });
             _api.Insert(W, "IsEmirleriOperasyonlari", new { IsEmriId = e2, IstasyonId = istasyon, AltOperasyonMu = false, Siralama = 1, UNO = "U-602", OncekiIstasyon = "Kaynak", OncekiOperasyonDurumu = (short)2, MIKTAR = 6.0 });
@@ -94,6 +95,9 @@ namespace SOLRETOR.URETIM3.API.Tests
             Assert.Equal(new[] { "U-601" }, _api.Get($"api/Istasyon/{istasyon}/Operasyon/SureciBekleyenler?firmaNo=1&projeId=51").Select(w => (string)w["uno"]));
             Assert.Equal(new[] { "U-602" }, _api.Get($"api/Istasyon/{istasyon}/Operasyon/SureciBekleyenler?firmaNo=1&cariKod=W-B").Select(w => (string)w["uno"]));
             Assert.Empty(_api.Get($"api/Istasyon/{istasyon}/Operasyon/SureciBekleyenler?firmaNo=2"));
+            _api.Insert(W, "IsEmirleriOperasyonlari", new { IsEmriId = e1, IstasyonId = others, AltOperasyonMu = false, Siralama = 1, UNO = "U-603" });
+            Assert.Empty(_api.Get($"api/Istasyon/{others}/Operasyon/SureciBekleyenler?firmaNo=1"));
+            Assert.Equal(HttpStatusCode.BadRequest, _api.Client.GetAsync($"api/Istasyon/{istasyon}/Operasyon/SureciBekleyenler?firmaNo=1000").Result.StatusCode);
         }
     }
 }

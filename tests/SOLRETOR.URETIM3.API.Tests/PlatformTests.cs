@@ -1,6 +1,12 @@
+using System;
+using System.Collections.Generic;
 using System.IdentityModel.Tokens.Jwt;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using Microsoft.IdentityModel.Tokens;
 using Xunit;
 
 namespace SOLRETOR.URETIM3.API.Tests
@@ -22,6 +28,13 @@ namespace SOLRETOR.URETIM3.API.Tests
             var token = new JwtSecurityTokenHandler().ReadJwtToken(response.Content.ReadAsStringAsync().Result);
             Assert.Equal(_api.UserId.ToString(), token.Claims.First(c => c.Type == "sub").Value);
             Assert.Equal(ApiFixture.Work, token.Claims.First(c => c.Type == "tcaOper").Value);
+            Assert.InRange(token.ValidTo, DateTime.UtcNow, DateTime.UtcNow.AddDays(1));
+
+            var key = new SymmetricSecurityKey(Encoding.UTF8.GetBytes(Core.Consts.Settings.TOKEN_SECRET_KEY));
+            var forever = new JwtSecurityToken(claims: token.Claims.Where(c => c.Type != "exp"), signingCredentials: new SigningCredentials(key, SecurityAlgorithms.HmacSha256));
+            var request = new HttpRequestMessage(HttpMethod.Get, "api/Kullanici");
+            request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", new JwtSecurityTokenHandler().WriteToken(forever));
+            Assert.Equal(HttpStatusCode.Unauthorized, _api.Factory.CreateClient().SendAsync(request).Result.StatusCode);
         }
 
         [Fact]
@@ -66,9 +79,13 @@ namespace SOLRETOR.URETIM3.API.Tests
         [Fact]
         public void PasswordCheckFindsTheUser()
         {
-            var user = _api.Get("api/Kullanici/Giris?kullaniciAdi=operator&sifre=secret");
+            HttpResponseMessage Giris(string sifre) => _api.Client.PostAsync("api/Kullanici/Giris",
+                new FormUrlEncodedContent(new Dictionary<string, string> { ["kullaniciAdi"] = "operator", ["sifre"] = sifre })).Result;
+            var user = Newtonsoft.Json.Linq.JToken.Parse(Giris("secret").Content.ReadAsStringAsync().Result);
             Assert.Equal(_api.UserId, (int)user["id"]);
             Assert.Equal("", (string)user["sifre"]);
+            Assert.Equal(HttpStatusCode.NoContent, Giris("wrong").StatusCode);
+            Assert.False(_api.Client.GetAsync("api/Kullanici/Giris?kullaniciAdi=operator&sifre=secret").Result.IsSuccessStatusCode);
         }
     }
 }

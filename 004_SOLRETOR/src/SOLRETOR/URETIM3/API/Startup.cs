@@ -128,7 +128,7 @@ namespace SOLRETOR.URETIM3.API
             {
                 options.TokenValidationParameters = new TokenValidationParameters
                 {
-                    RequireExpirationTime = false,
+                    RequireExpirationTime = true,
                     ValidateAudience = false,
                     ValidateIssuer = false,
                     IssuerSigningKey = new SymmetricSecurityKey(System.Text.Encoding.UTF8.GetBytes(Settings.TOKEN_SECRET_KEY))

@@ -56,9 +56,9 @@ namespace SOLRETOR.URETIM3.API.Controllers
         {
             foreach (var wh in liste)
             {
-                var content = new StringContent(data, System.Text.Encoding.UTF8, "application/json");
+                using var content = new StringContent(data, System.Text.Encoding.UTF8, "application/json");
                 
-                var client = new HttpClient();
+                using var client = new HttpClient();
 
                 if(!string.IsNullOrWhiteSpace(wh.Token))
                 {
@@ -69,6 +69,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
                 {
                     var result = client.PostAsync(wh.Url, content);
                     result.Wait();
+                    using var response = result.Result;
                     
                     if(result.Result.StatusCode != System.Net.HttpStatusCode.OK)
                     {
@@ -130,7 +131,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
                 logDosyaAdi = Core.Consts.Settings.WEB_HOOKS_LOG_FILE_NAME;
             }
             
-            var zaman = System.DateTime.Now.ToString("yyyyddMM-HHmmss");
+            var zaman = System.DateTime.Now.ToString("yyyyMMdd-HHmmss");
             System.IO.File.AppendAllText(
                 logDosyaAdi,
                 zaman + " --- " + hata + Environment.NewLine

@@ -61,9 +61,14 @@ namespace SOLRETOR.URETIM3.API.Controllers
                         [FromQuery]int? projeId,
                         [FromQuery]string cariKod)
         {
+            if (firmaNo < 0 || firmaNo > 999)
+            {
+                return BadRequest();
+            }
+
             var db = new IstasyonDatabase(this.Veritabani());
 
-            var sonuc = db.OncekiOperasyonuBekleyenOperasyonlar(firmaNo, id, projeId, cariKod);
+            var sonuc = db.OncekiOperasyonuBekleyenOperasyonlar(this.KullaniciId(), firmaNo, id, projeId, cariKod);
 
             return sonuc;
         }

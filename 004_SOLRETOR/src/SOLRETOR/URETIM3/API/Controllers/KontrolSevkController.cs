@@ -41,8 +41,9 @@ namespace SOLRETOR.URETIM3.API.Controllers
 
                 return Ok();
             }
-            catch(Exception)
+            catch(Exception Ex)
             {
+                Program.LOGGER.LogError(Ex.Message);
                 return StatusCode(500);
             }
         }

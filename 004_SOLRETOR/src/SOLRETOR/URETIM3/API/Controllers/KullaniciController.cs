@@ -39,13 +39,13 @@ namespace SOLRETOR.URETIM3.API.Controllers
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        [HttpGet("Giris")]
-        public ActionResult<Kullanici> Get([FromQuery, Required]string kullaniciAdi, [FromQuery]string sifre)
+        [HttpPost("Giris")]
+        public ActionResult<Kullanici> Get([FromForm, Required]string kullaniciAdi, [FromForm]string sifre)
         {
             KullaniciDatabase db = new KullaniciDatabase();
 
             var kullanici = db.KullaniciBul(kullaniciAdi, sifre ?? string.Empty);
-            kullanici.Sifre = string.Empty;
+            if (kullanici != null) kullanici.Sifre = string.Empty;
 
             return kullanici;
         }

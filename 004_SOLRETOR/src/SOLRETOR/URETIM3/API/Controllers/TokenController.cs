@@ -68,7 +68,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
                     // Singning Key'i oluştur
                     var key = new SymmetricSecurityKey(Encoding.UTF8.GetBytes(Settings.TOKEN_SECRET_KEY));
                     var creds = new SigningCredentials(key, SecurityAlgorithms.HmacSha256);
-                    var token = new JwtSecurityToken(claims: claims, signingCredentials: creds);
+                    var token = new JwtSecurityToken(claims: claims, expires: DateTime.UtcNow.AddHours(12), signingCredentials: creds);
                     var jwtString = new JwtSecurityTokenHandler().WriteToken(token);
                     return new ObjectResult(jwtString);
                 }
