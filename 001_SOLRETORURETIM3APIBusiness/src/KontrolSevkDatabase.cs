@@ -50,14 +50,15 @@ namespace SOLRETOR.URETIM3.API.Business
         }
 
         /// <summary>
-        /// Same mapping as the order variant, with the production id matched against UREF.
+        /// Same mapping as the order variant, except that Sevk reads the Uretim module, with the
+        /// production id matched against UREF.
         /// </summary>
         public List<KontrolSevkViewModel> UretimIleSevkBilgileriAl(int uretimId, KontrolSevkOlusturmaTuru tur)
         {
             string sql = SevkSatirlariSorgusu;
             var idParam = new MsSQL.DbParameter("idParam", uretimId);
             var durum = new MsSQL.DbParameter("durum", (tur == KontrolSevkOlusturmaTuru.Iade) ? 0 : 1);
-            var modul = new MsSQL.DbParameter("modul", (tur == KontrolSevkOlusturmaTuru.Sevk) ? (int)KontrolFormModul.Siparis : (int)KontrolFormModul.Sevkiyat);
+            var modul = new MsSQL.DbParameter("modul", (tur == KontrolSevkOlusturmaTuru.Sevk) ? (int)KontrolFormModul.Uretim : (int)KontrolFormModul.Sevkiyat);
             List<KontrolSevkViewModel> result = Database.Read<KontrolSevkViewModel>(sql, durum, modul, idParam);
             LogoSevkMiktariniBarkodlariAtar(result);
             return result;

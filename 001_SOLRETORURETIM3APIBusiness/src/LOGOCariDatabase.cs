@@ -73,13 +73,8 @@ namespace SOLRETOR.URETIM3.API.Business
                     if (uretimEmriCariKodlari.Count == 0)
                         return new List<LOGOCari>();
 
-                    // The code list is added to the IN clause only below 500 codes; at 500 or more
-                    // this filter is not applied and every account passing the other filters is
-                    // returned.
-                    if (uretimEmriCariKodlari.Count < 500)
-                    {
-                        sql += " AND [CODE] IN (" + string.Join(",", uretimEmriCariKodlari) + ")";
-                    }
+                    // The whole code list goes into the IN clause, however many codes there are.
+                    sql += " AND [CODE] IN (" + string.Join(",", uretimEmriCariKodlari) + ")";
                 }
             }
 

@@ -48,6 +48,9 @@ namespace SOLRETOR.URETIM3.API.Business
             if (malzemeReferanslari == null)
                 throw new ArgumentNullException("Geçerli malzeme referansları giriniz!");
 
+            if (!malzemeReferanslari.Any())
+                return new List<LOGOMalzemeBarkodViewModel>();
+
             string firmaNoStr = UcHaneliFirmaNumarasiOlustur(firmaNumarasi);
 
             string sql = @"SELECT [LOGICALREF] AS [Id], [CODE] AS [Kod], [BARCODE] AS [Barkod] FROM [LOGO_FIRMA_" + firmaNoStr + @"_ITEMS] 

@@ -39,7 +39,7 @@ namespace SOLRETOR.URETIM3.API.Business
                 istasyonlariAlSorgusu1 += string.Format(" AND [LINEEXP] NOT IN ('{0}')", firmaNo);
                 
             if (!string.IsNullOrWhiteSpace(cariKod))
-                istasyonlariAlSorgusu1 = istasyonlariAlSorgusu1 + " AND [INVOICELINEEXP] <> '" + cariKod.Replace("'", "''") + "'";
+                istasyonlariAlSorgusu1 = istasyonlariAlSorgusu1 + " AND [INVOICELINEEXP] <> @cariKod";
 
             if (projeId.HasValue && projeId.Value > 0)
                 istasyonlariAlSorgusu1 += string.Format(" AND [PROJECTREF] = {0}", projeId);
@@ -67,14 +67,14 @@ namespace SOLRETOR.URETIM3.API.Business
                 sql += string.Format(" AND {0}[LINEEXP] NOT IN ('{1}')", tabloOneki, firmaNo);
 
             if (!string.IsNullOrWhiteSpace(cariKod))
-                sql = sql + " AND " + tabloOneki + "[INVOICELINEEXP] NOT IN ('" + cariKod.Replace("'", "''") + "')";
+                sql = sql + " AND " + tabloOneki + "[INVOICELINEEXP] NOT IN (@cariKod)";
 
             if (projeId.HasValue && projeId.Value > 0)
                 sql += string.Format(" AND {0}[PROJECTREF] = {1}", tabloOneki, projeId);
 
             sql += " ORDER BY [LG_UR_IORLINE].[ISORDER] ASC";
 
-            return Database.Read<OperasyonIstatistikViewModel>(sql).ToList();
+            return Database.Read<OperasyonIstatistikViewModel>(sql, new DbParameter("@cariKod", cariKod ?? string.Empty)).ToList();
         }
 
         /// <summary>

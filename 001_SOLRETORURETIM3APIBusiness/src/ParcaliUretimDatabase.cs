@@ -33,6 +33,7 @@ namespace SOLRETOR.URETIM3.API.Business
             UretimMamulDatabase dbuq = new UretimMamulDatabase(UretimCalismaVeritabani);
             UretimOperasyonDatabase dbu = new UretimOperasyonDatabase(UretimCalismaVeritabani);
             var rotaOperasyon = dbu.FirstOrDefault(urtroyId);
+            if (rotaOperasyon == null) throw new InvalidOperationException(string.Format("Üretim rota operasyon id: {0} bulunamadı", urtroyId));
             // Next step is the one whose sequence number is exactly one higher on the same
             // production reference; null on the last step.
             var sonrakiOperasyon = new UretimOperasyonDatabase(UretimCalismaVeritabani).UretimOperasyonlari(rotaOperasyon.UretimReferansi)

@@ -23,7 +23,7 @@ namespace SOLRETOR.URETIM3.API.Business
                 throw new ArgumentNullException(nameof(minVersion));
 
             // Only three numeric parts are accepted before the value is parsed into Version.
-            if (!Regex.IsMatch(minVersion, @"^\d+.\d+.\d+$"))
+            if (!Regex.IsMatch(minVersion, @"^\d+\.\d+\.\d+$"))
                 throw new FormatException("Use Mayor.Minor.Build scheme");
 
             string siteVersion = GetVersion();

@@ -44,6 +44,9 @@ namespace SOLRETOR.URETIM3.API.Tests
             Assert.Equal(new[] { "869KAPI-KOLU" }, line["barkodlar"].Select(b => (string)b));
             Assert.Equal("IADE-KOLU", (string)_api.Get($"api/KontrolForm/Olustur/{uretim}?modul=Uretim&tur=Iade")["sevkListesi"].Single()["kod"]);
             Assert.Equal("KAPI-KOLU", (string)_api.Get($"api/KontrolSevk/Uretim/Olustur/{uretim}")[0]["kod"]);
+            Line(uretim, 1, 1, "URETIM-SEVK");
+            Line(uretim, 0, 1, "SIPARIS-SEVK");
+            Assert.Equal("URETIM-SEVK", (string)_api.Get($"api/KontrolSevk/Uretim/Olustur/{uretim}?tur=Sevk").Single()["kod"]);
         }
 
         [Fact]

@@ -70,6 +70,10 @@ namespace SOLRETOR.URETIM3.API.Tests
             Assert.DoesNotContain(all, c => (string)c["kod"] == "320.01");
             Assert.Equal(new[] { "120.01" }, _api.Get("api/Cari/Firma/1?OzelKod=IST").Select(c => (string)c["kod"]));
             Assert.Equal(new[] { "120.02" }, _api.Get("api/Cari/Firma/1?SadeceUretimEmriOlanlar=true").Select(c => (string)c["kod"]));
+
+            _api.Execute(ApiFixture.Work, "INSERT INTO URETIM (UNO, CRKOD, Isleme_Tarihi) VALUES " + string.Join(",", Enumerable.Range(0, 500).Select(i => $"('ACIK-{i}', 'ACIK-{i}', '1900-01-01')")));
+            Assert.Equal(new[] { "120.02" }, _api.Get("api/Cari/Firma/1?SadeceUretimEmriOlanlar=true").Select(c => (string)c["kod"]));
+            _api.Execute(ApiFixture.Work, "DELETE FROM URETIM WHERE UNO LIKE 'ACIK-%'");
         }
     }
 }
