@@ -165,9 +165,8 @@ namespace SOLRETOR.URETIM3.API.DataAccess
                     {
                         foreach (DbParameter parameter in parameters)
                         {
-                            // Unlike the other Execute methods, null values are passed through
-                            // unchanged rather than mapped to DBNull.Value.
-                            command.Parameters.AddWithValue(parameter.Name, parameter.Value);
+                            // Like the other Execute methods, null values are sent as DBNull.Value.
+                            command.Parameters.AddWithValue(parameter.Name, parameter.Value ?? DBNull.Value);
                         }
                     }
                     

@@ -48,7 +48,7 @@ namespace SOLRETOR.URETIM3.API.DataAccess
                 {
                     foreach (var parameter in parameters)
                     {
-                        command.Parameters.AddWithValue(parameter.Name, parameter.Value);
+                        command.Parameters.AddWithValue(parameter.Name, parameter.Value ?? DBNull.Value);
                     }
                 }
 
@@ -68,7 +68,7 @@ namespace SOLRETOR.URETIM3.API.DataAccess
                 {
                     foreach (var parameter in parameters)
                     {
-                        command.Parameters.AddWithValue(parameter.Name, parameter.Value);
+                        command.Parameters.AddWithValue(parameter.Name, parameter.Value ?? DBNull.Value);
                     }
                 }
 
