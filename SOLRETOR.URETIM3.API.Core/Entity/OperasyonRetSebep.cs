@@ -41,10 +41,10 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string _varsayilansecenek;
+        private string _varsayilanDeger;
 
         [Column("VTEXT")]
-        public string VarsayilanDeger { get => _varsayilansecenek; set => _varsayilansecenek = value; }
+        public string VarsayilanDeger { get => _varsayilanDeger; set => _varsayilanDeger = value; }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private bool _zorunlu;
@@ -59,10 +59,10 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
         public bool Aktif { get => _aktif; set => _aktif = value; }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private string _operasyonReferanslari;
+        private string _operasyonlar;
 
         [Column("OPERASYONLAR")]
-        public string Operasyonlar { get => _operasyonReferanslari; set => _operasyonReferanslari = value; }
+        public string Operasyonlar { get => _operasyonlar; set => _operasyonlar = value; }
 
         /// <summary>
         /// Secenekler is not stored in this table and has to be filled separately.
@@ -93,7 +93,7 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
             if (string.IsNullOrWhiteSpace(Operasyonlar))
                 return new int[] { };
 
-            return Operasyonlar.Replace("+", string.Empty).Split(',').Select(am => int.Parse(am)).ToArray();
+            return Operasyonlar.Replace("+", string.Empty).Split(',').Select(referans => int.Parse(referans)).ToArray();
         }
     }
 }

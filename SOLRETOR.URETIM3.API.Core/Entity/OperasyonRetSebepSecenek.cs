@@ -15,14 +15,14 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
         public int Id { get => _id; set => _id = value; }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private int _secenekReferans;
+        private int _sebepReferans;
 
         /// <summary>
         /// Stored in the REF column. Nothing else in this row can link an option to a reject
         /// reason.
         /// </summary>
         [Column("REF")]
-        public int SebepReferans { get => _secenekReferans; set => _secenekReferans = value; }
+        public int SebepReferans { get => _sebepReferans; set => _sebepReferans = value; }
 
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

@@ -22,11 +22,11 @@ namespace SOLRETOR.URETIM3.API.Core.MsSQL
             // annotation sınıfından bir nesne oluşturuyoruz.
             var annotation = new Annotations<TEntity>();
             // annotation modeli üzerinden column listesini enumarable ile aldık.
-            var columnsEnumarable = annotation.GetColumns();
+            var columns = annotation.GetColumns();
             // bu enumarable üzerindeki herbir elemanı tararız.
             // elemanın IsAutoIncrement property'si false ise, data provider sonuçlarına yansıtacağız.
             // IsAutoIncrement property'si false değil ise, kod bloğu bir üst iteration'a gidecek.  
-            foreach (var column in columnsEnumarable)
+            foreach (var column in columns)
             {
                 // Auto-increment columns are never sent as parameters.
                 if (column.IsAutoIncrement)

@@ -19,18 +19,17 @@ namespace SOLRETOR.URETIM3.API.Core.MsSQL
         {
             // Each column is aliased to its property name, as in "[col] AS [Prop]", so result
             // columns line up with entity properties.
-            var columnsEnumarable = _annotated.GetColumns().Select(c => "[" + c.SqlName + "] AS [" + c.CSharpName + "]");
+            var columns = _annotated.GetColumns().Select(c => "[" + c.SqlName + "] AS [" + c.CSharpName + "]");
             // WITH(NOLOCK) lets the select read uncommitted rows without waiting on locks.
-            return "SELECT " + string.Join(", ", columnsEnumarable) + " FROM " + _annotated.GetTableName() + " WITH(NOLOCK)";
+            return "SELECT " + string.Join(", ", columns) + " FROM " + _annotated.GetTableName() + " WITH(NOLOCK)";
         }
 
         public string CreateInsertQuery()
         {
-            var _annotated = new Annotations<TEntity>();
-            var mySqlCommand = "INSERT INTO {0} ({1}) VALUES ({2})";
+            var sqlCommand = "INSERT INTO {0} ({1}) VALUES ({2})";
             var tableName = _annotated.GetTableName();
-            var columnN = new List<string>();
-            var columnNP = new List<string>();
+            var columns = new List<string>();
+            var parameterNames = new List<string>();
 
             // Belirlenen script sorgusuna göre Column noktaları değiştirmek için aldığımız column sınıflarını düzenledik.
             foreach (var column in _annotated.GetColumns())
@@ -39,28 +38,26 @@ namespace SOLRETOR.URETIM3.API.Core.MsSQL
                 // parameter name "@" plus SqlName.
                 if (!column.IsKey && !column.IsAutoIncrement)
                 {
-                    columnN.Add("[" + column.SqlName + "]");
-                    columnNP.Add("@" + column.SqlName);
+                    columns.Add("[" + column.SqlName + "]");
+                    parameterNames.Add("@" + column.SqlName);
                 }
             }
 
-            var columnNames = string.Join(", ", columnN);
-            var columnNamesWithP = string.Join(", ", columnNP);
+            var columnNames = string.Join(", ", columns);
+            var columnNamesWithP = string.Join(", ", parameterNames);
 
-            var sqlCommand = string.Format(mySqlCommand, tableName, columnNames, columnNamesWithP);
-            return sqlCommand;
+            return string.Format(sqlCommand, tableName, columnNames, columnNamesWithP);
         }
 
         public string CreateInsertQueryWithOutputId()
         {
-            var _annotated = new Annotations<TEntity>();
             // The format arguments are the table, the column list, the parameter list, and then
             // the output column as {3}.
             var sqlCommand = "INSERT INTO {0} ({1}) OUTPUT (INSERTED.{3}) VALUES ({2})";
             var tableName = _annotated.GetTableName();
-            var columnN = new List<string>();
-            var columnNP = new List<string>();
-            string others = string.Empty;
+            var columns = new List<string>();
+            var parameterNames = new List<string>();
+            string outputColumn = string.Empty;
             bool hasKey = _annotated.GetColumns().Any(c => c.IsKey);
 
             foreach (var column in _annotated.GetColumns())
@@ -69,22 +66,21 @@ namespace SOLRETOR.URETIM3.API.Core.MsSQL
                 // ends in "Id" (case-sensitive), and the last match in column order wins.
                 if (column.IsKey || (!hasKey && (Regex.IsMatch(column.SqlName, "Id$") || Regex.IsMatch(column.CSharpName, "Id$"))))
                 {
-                    others = column.SqlName;
+                    outputColumn = column.SqlName;
                 }
                 if (!column.IsKey && !column.IsAutoIncrement)
                 {
-                    columnN.Add("[" + column.SqlName + "]");
-                    columnNP.Add("@" + column.SqlName);
+                    columns.Add("[" + column.SqlName + "]");
+                    parameterNames.Add("@" + column.SqlName);
                 }
             }
             // If no column qualified, this throws so the OUTPUT clause is never empty.
-            if (others == string.Empty)
+            if (outputColumn == string.Empty)
                 throw new RMESWebApiException(tableName + " table null key column!");
 
-            var columnNames = string.Join(", ", columnN);
-            var columnNamesWithP = string.Join(", ", columnNP);
-            var sqlCommand2 = string.Format(sqlCommand, tableName, columnNames, columnNamesWithP, others);
-            return sqlCommand2;
+            var columnNames = string.Join(", ", columns);
+            var columnNamesWithP = string.Join(", ", parameterNames);
+            return string.Format(sqlCommand, tableName, columnNames, columnNamesWithP, outputColumn);
         }
     }
 }

@@ -34,7 +34,7 @@ namespace System
             if (parameters.Length > 0)
             {
                 exceptionMessageString += Environment.NewLine + "StoredProcedure a gonderilen parametreler su sekildedir : ";
-                exceptionMessageString += string.Join(string.Empty, parameters.Select(am => string.Format("{0}{1} = {2}", Environment.NewLine, am.Name, am.Value)));
+                exceptionMessageString += string.Join(string.Empty, parameters.Select(parameter => string.Format("{0}{1} = {2}", Environment.NewLine, parameter.Name, parameter.Value)));
             }
             return exceptionMessageString;
         }
