@@ -210,15 +210,15 @@ namespace SOLRETOR.URETIM3.API.DataAccess
                                         // UTC+3 becomes 07:00.
                                         if (propertyInfo.PropertyType == typeof(DateTime) || (propertyInfo.PropertyType == typeof(DateTime?) && reader.GetValue(i) != DBNull.Value))
                                         {
-                                            typeof(TEntity).GetProperty(fieldName).SetValue(entity, ((DateTime)reader.GetValue(i)).ToUniversalTime());
+                                            propertyInfo.SetValue(entity, ((DateTime)reader.GetValue(i)).ToUniversalTime());
                                         }
                                         else
                                         {
-                                            typeof(TEntity).GetProperty(fieldName).SetValue(entity, reader.GetValue(i));
+                                            propertyInfo.SetValue(entity, reader.GetValue(i));
                                         }
                                     }
                                     else
-                                        throw new InvalidOperationException("Property '" + fieldName + "' type mismatch: field type '" + reader.GetFieldType(i).Name + "', expected type '" + typeof(TEntity).GetProperty(fieldName).PropertyType.Name + "'.");
+                                        throw new InvalidOperationException("Property '" + fieldName + "' type mismatch: field type '" + reader.GetFieldType(i).Name + "', expected type '" + propertyInfo.PropertyType.Name + "'.");
                                 }
                             }
 
@@ -271,9 +271,7 @@ namespace SOLRETOR.URETIM3.API.DataAccess
             //convert parameter(s) to DbParameter(s)
             DbParameter[] dbParameters = parameters.Select(x => new DbParameter("@" + x.SqlName, x.Value ?? DBNull.Value)).ToArray();
             //call function
-            var affectedRowCount = int.Parse(ExecuteScalar(query, dbParameters).ToString());
-            // Despite the variable name, this is the inserted row id, not a row count.
-            return affectedRowCount;
+            return int.Parse(ExecuteScalar(query, dbParameters).ToString());
 
         }
 
