@@ -30,9 +30,7 @@ namespace SOLRETOR.URETIM3.API.Business
             {
                 // The master catalog is read from SOLRETORUretim3_CS on every access, so a later
                 // change to that string is seen right away.
-                var bdrSTmsSqlConnection = new SqlConnectionStringBuilder(SOLRETORUretim3_CS);
-
-                return bdrSTmsSqlConnection.InitialCatalog;
+                return new SqlConnectionStringBuilder(SOLRETORUretim3_CS).InitialCatalog;
             }
         }
 

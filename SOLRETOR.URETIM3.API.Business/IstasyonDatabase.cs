@@ -260,7 +260,7 @@ ORDER BY T.BUTUN_SIRALAMA ASC";
 
             // Produced quantity comes from a separate call per returned row, so the cost grows
             // with the list length.
-            liste.ForEach(o => o.MamulUretilenMiktar = (double)parcaliUretimDatabase.OperasyonTamamlananMiktarAl(o.Id));
+            liste.ForEach(o => o.MamulUretilenMiktar = parcaliUretimDatabase.OperasyonTamamlananMiktarAl(o.Id));
             
             return liste;
         }

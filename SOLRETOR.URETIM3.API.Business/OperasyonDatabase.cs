@@ -23,7 +23,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
             // {0} is filled in per call below, so each inner query reads a different station
             // reference column.
-            string istasyonlariAlSorgusu1 =
+            string istasyonlariAlSorgusu =
                 @"SELECT 
                         ISTASYONREFLINE#{0} AS [Id], 
                         I0.NAME AS [Name] , 
@@ -36,24 +36,24 @@ namespace SOLRETOR.URETIM3.API.Business
             // A firm number of null or 0 or less applies no firm filter; the same holds for
             // project IDs.
             if (firmaNo.HasValue && firmaNo.Value > 0)
-                istasyonlariAlSorgusu1 += string.Format(" AND [LINEEXP] NOT IN ('{0}')", firmaNo);
+                istasyonlariAlSorgusu += string.Format(" AND [LINEEXP] NOT IN ('{0}')", firmaNo);
                 
             if (!string.IsNullOrWhiteSpace(cariKod))
-                istasyonlariAlSorgusu1 = istasyonlariAlSorgusu1 + " AND [INVOICELINEEXP] <> @cariKod";
+                istasyonlariAlSorgusu = istasyonlariAlSorgusu + " AND [INVOICELINEEXP] <> @cariKod";
 
             if (projeId.HasValue && projeId.Value > 0)
-                istasyonlariAlSorgusu1 += string.Format(" AND [PROJECTREF] = {0}", projeId);
+                istasyonlariAlSorgusu += string.Format(" AND [PROJECTREF] = {0}", projeId);
 
             // The outer format uses {0} and {1}, so only the first two inner queries are joined,
             // and {5}, the user; the other arguments are not used.
             string sql = string.Format(@" SELECT t0.Id AS Id, t0.Name AS Aciklama FROM ({0})  t0  INNER JOIN ({1}) t1 ON t0.Id = t1.Id
             INNER JOIN [LG_UR_IORLINE] ON [LG_UR_IORLINE].[WSREF] = t0.Id
             WHERE [LG_UR_IORLINE].[STATUS]=1 AND [LG_UR_IORLINE].[KULLANICIREF] = {5}",
-                string.Format(istasyonlariAlSorgusu1, 0),
-                string.Format(istasyonlariAlSorgusu1, 1),
-                string.Format(istasyonlariAlSorgusu1, 2),
-                string.Format(istasyonlariAlSorgusu1, 3),
-                string.Format(istasyonlariAlSorgusu1, 4),
+                string.Format(istasyonlariAlSorgusu, 0),
+                string.Format(istasyonlariAlSorgusu, 1),
+                string.Format(istasyonlariAlSorgusu, 2),
+                string.Format(istasyonlariAlSorgusu, 3),
+                string.Format(istasyonlariAlSorgusu, 4),
                 kullaniciId,
                 kullaniciId);
 
@@ -74,7 +74,7 @@ namespace SOLRETOR.URETIM3.API.Business
 
             sql += " ORDER BY [LG_UR_IORLINE].[ISORDER] ASC";
 
-            return Database.Read<OperasyonIstatistikViewModel>(sql, new DbParameter("@cariKod", cariKod ?? string.Empty)).ToList();
+            return Database.Read<OperasyonIstatistikViewModel>(sql, new DbParameter("@cariKod", cariKod ?? string.Empty));
         }
 
         /// <summary>

@@ -30,13 +30,13 @@ namespace SOLRETOR.URETIM3.API.Business
             if (uretimMamulId <= 0) throw new ArgumentOutOfRangeException("UretimMamulId");
             if (kullaniciId <= 0) throw new ArgumentOutOfRangeException("KullaniciId");
 
-            UretimMamulDatabase dbuq = new UretimMamulDatabase(UretimCalismaVeritabani);
-            UretimOperasyonDatabase dbu = new UretimOperasyonDatabase(UretimCalismaVeritabani);
-            var rotaOperasyon = dbu.FirstOrDefault(urtroyId);
+            UretimMamulDatabase uretimMamulDatabase = new UretimMamulDatabase(UretimCalismaVeritabani);
+            UretimOperasyonDatabase uretimOperasyonDatabase = new UretimOperasyonDatabase(UretimCalismaVeritabani);
+            var rotaOperasyon = uretimOperasyonDatabase.FirstOrDefault(urtroyId);
             if (rotaOperasyon == null) throw new InvalidOperationException(string.Format("Üretim rota operasyon id: {0} bulunamadı", urtroyId));
             // Next step is the one whose sequence number is exactly one higher on the same
             // production reference; null on the last step.
-            var sonrakiOperasyon = new UretimOperasyonDatabase(UretimCalismaVeritabani).UretimOperasyonlari(rotaOperasyon.UretimReferansi)
+            var sonrakiOperasyon = uretimOperasyonDatabase.UretimOperasyonlari(rotaOperasyon.UretimReferansi)
                 .Where(t => t.OperasyonSiraNumarasi == rotaOperasyon.OperasyonSiraNumarasi + 1).FirstOrDefault();
             var yeni = new ParcaliUretim
             {
@@ -56,7 +56,7 @@ namespace SOLRETOR.URETIM3.API.Business
             // Eğer onay miktarı varsa
             if (miktarOnay > 0)
             {
-                var mamul = dbuq.FirstOrDefault(uretimMamulId);
+                var mamul = uretimMamulDatabase.FirstOrDefault(uretimMamulId);
                 if (mamul == null) throw new InvalidOperationException(string.Format("Üretim mamul id: {0} bulunamadı", uretimMamulId));
                 // Kayıtlı parça üretimlerini bul
                 var liste = UretimMamulIdIleBul(uretimMamulId);
@@ -104,9 +104,9 @@ namespace SOLRETOR.URETIM3.API.Business
                 {
                     // Rework is settled against the rejected records of the next step, in list
                     // order, until the rework amount runs out.
-                    var sonOperasyontemp = liste.Where(t => t.URTROYID == sonrakiOperasyon.Id).ToList();
+                    var sonrakiOperasyonKayitlari = liste.Where(t => t.URTROYID == sonrakiOperasyon.Id).ToList();
                     // nihai üretilecek listesi
-                    foreach (var item in sonOperasyontemp)
+                    foreach (var item in sonrakiOperasyonKayitlari)
                     {
                         if (returetilecek <= 0) break;
                         // Kaydın tekrarlanması gereken miktarı

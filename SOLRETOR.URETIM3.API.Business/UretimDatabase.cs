@@ -165,9 +165,7 @@ namespace SOLRETOR.URETIM3.API.Business
                 }
             }
 
-            var uretimler = query.ToList();
-
-            return uretimler;
+            return query.ToList();
         }
 
         public Uretim Uretim(int uretimId)
@@ -211,32 +209,31 @@ namespace SOLRETOR.URETIM3.API.Business
         /// </summary>
         public bool DurumGuncelle(int uretimId, UretimDurum durum)
         {
-            var parametre1 = new Core.MsSQL.DbParameter("UretimId", uretimId);
-            var parametre2 = new Core.MsSQL.DbParameter("Durum", (short)durum);
-            var uretimDurumeGoreBaslangicSaatiVeTarihiniGuncelle = Database.ExecuteNonQuery("UPDATE URETIM SET DRM=@Durum WHERE ID=@UretimId", parametre1, parametre2);
+            var uretimIdParametresi = new Core.MsSQL.DbParameter("UretimId", uretimId);
+            var durumParametresi = new Core.MsSQL.DbParameter("Durum", (short)durum);
+            var guncellenenSatirSayisi = Database.ExecuteNonQuery("UPDATE URETIM SET DRM=@Durum WHERE ID=@UretimId", uretimIdParametresi, durumParametresi);
             // Exactly one row must change. Zero rows means no production order has this id, and
             // that case throws instead of returning false.
-            if (uretimDurumeGoreBaslangicSaatiVeTarihiniGuncelle != 1)
+            if (guncellenenSatirSayisi != 1)
             {
                 throw new CriticalSqlResultException(string.Format("Başka bir işlemin durumu değiştirmiş. Üretim: {0}, Durum: {1}", uretimId, durum));
             }
 
             // The date parameter carries only the day part. The time is sent as "HH:mm" text, for
             // example 14:05.
-            var parametre3 = new Core.MsSQL.DbParameter("Date", DateTime.Now.Date);
-            var parametre4 = new Core.MsSQL.DbParameter("Time", DateTime.Now.ToString("HH:mm"));
+            var tarihParametresi = new Core.MsSQL.DbParameter("Date", DateTime.Now.Date);
+            var saatParametresi = new Core.MsSQL.DbParameter("Time", DateTime.Now.ToString("HH:mm"));
             // Start date and time are written only when the status just set is Basladi. The CASE
             // leaves them unchanged otherwise. The method returns true only when
             // this second update also touches exactly one row.
-            uretimDurumeGoreBaslangicSaatiVeTarihiniGuncelle = Database.ExecuteNonQuery(string.Format("UPDATE URETIM SET BTARIH=CASE WHEN DRM={1} THEN @Date ELSE BTARIH END, BSAAT=CASE WHEN DRM={1} THEN @Time ELSE BSAAT END WHERE ID={0}", uretimId, (short)UretimDurum.Basladi), parametre3, parametre4);
+            guncellenenSatirSayisi = Database.ExecuteNonQuery(string.Format("UPDATE URETIM SET BTARIH=CASE WHEN DRM={1} THEN @Date ELSE BTARIH END, BSAAT=CASE WHEN DRM={1} THEN @Time ELSE BSAAT END WHERE ID={0}", uretimId, (short)UretimDurum.Basladi), tarihParametresi, saatParametresi);
 
-            return uretimDurumeGoreBaslangicSaatiVeTarihiniGuncelle == 1;
+            return guncellenenSatirSayisi == 1;
         }
 
         public void IlkOperasyonBaslangicindaBaslamaTarihiGuncelle(int uretimId)
         {
             UretimOperasyonDatabase uretimOperasyonDatabase = new UretimOperasyonDatabase(UretimCalismaVeritabani);
-            Uretim uretim = this.Uretim(uretimId);
             List<UretimRotaOperasyonIstasyon> operasyonlar = uretimOperasyonDatabase.UretimOperasyonlari(uretimId);
             if (operasyonlar.Count == 0) return;
 
@@ -244,7 +241,7 @@ namespace SOLRETOR.URETIM3.API.Business
             var islemGormemisOperasyonlarinAdedi = operasyonlar.Where(oper => oper.Durum == OperasyonDurumu.Basit).Count();
 
             // This matches only the moment the first operation starts: exactly one operation is in
-            // progress and every other one is untouched. With 5 operations that means 1 Uretimde
+            // progress and every other one is untouched. With 5 operations that means 1 Baslatildi
             // and 4 Basit. Any other mix leaves the start time unchanged, so later operations
             // never overwrite it.
             if (islemGorenOperasyonAdedi == 1 && islemGormemisOperasyonlarinAdedi == (operasyonlar.Count - 1))
@@ -257,7 +254,6 @@ namespace SOLRETOR.URETIM3.API.Business
         public void TumOperasyonlarTamamlandiIseBitisTarihiniGuncelle(int uretimId)
         {
             UretimOperasyonDatabase uretimOperasyonDatabase = new UretimOperasyonDatabase(UretimCalismaVeritabani);
-            Uretim uretim = this.Uretim(uretimId);
             List<UretimRotaOperasyonIstasyon> operasyonlar = uretimOperasyonDatabase.UretimOperasyonlari(uretimId);
             // This early return matters because All() is true on an empty list, which would
             // otherwise stamp a finish time on an order with no operations.
@@ -285,10 +281,10 @@ namespace SOLRETOR.URETIM3.API.Business
         {
             // Isleme_Tarihi earlier than 1950 is taken to mean the order has not been processed
             // yet. With false, all orders with a customer code are returned.
-            string isleneneUretimlerDahil = sadeceIslenmemisUretimler == true ? "AND Isleme_Tarihi<'1950'" : string.Empty;
+            string islenmemisUretimKosulu = sadeceIslenmemisUretimler == true ? "AND Isleme_Tarihi<'1950'" : string.Empty;
             return Database.GetTable<Uretim>()
                 .Select()
-                .Where("len(CRKOD)>0 " + isleneneUretimlerDahil)
+                .Where("len(CRKOD)>0 " + islenmemisUretimKosulu)
                 .ToList();
         }
 
@@ -309,18 +305,17 @@ namespace SOLRETOR.URETIM3.API.Business
             var sql = "SELECT TOP 1 FIRMNR FROM URETIM WHERE ID=" + uretimId.ToString();
             var dt = Database.ExecuteDataTable(sql);
             if (dt.Rows.Count == 0) return null;
-            // The value is cast to string and then parsed, so Firma_No must come back as text
+            // The value is cast to string and then parsed, so FIRMNR must come back as text
             // holding an integer. A missing order returns null.
             return int.Parse((string)dt.Rows[0][0]);
         }
 
-        public List<ProsesKaliteKontrolFormUretimViewModel> ProsesKalitekOntrolFormUretimAra(int? formId, DateTime baslangicTarihi, DateTime bitisTarihi, int? firmaNo, string uretimNo, UretimKontrolBirimi? kontrolBirimi, string belgeNo, string ozelKod, string cariKod, string siparisNo, string projeKodu, string dokumanIzlemeNo, UretimDurumFlag? uretimDurumlari)
+        public List<ProsesKaliteKontrolFormUretimViewModel> ProsesKaliteKontrolFormUretimAra(int? formId, DateTime baslangicTarihi, DateTime bitisTarihi, int? firmaNo, string uretimNo, UretimKontrolBirimi? kontrolBirimi, string belgeNo, string ozelKod, string cariKod, string siparisNo, string projeKodu, string dokumanIzlemeNo, UretimDurumFlag? uretimDurumlari)
         {
             // When a form id is given it must be positive. Null is passed through unchanged.
             if (formId.HasValue == true && formId.Value <= 0) throw new ArgumentOutOfRangeException("formId");
 
             var uretimler = Uretimler(baslangicTarihi, bitisTarihi, firmaNo, uretimNo, kontrolBirimi, belgeNo, ozelKod, cariKod, siparisNo, projeKodu, dokumanIzlemeNo, uretimDurumlari);
-            var uretimIdleri = uretimler.Select(p => p.Id).ToArray();
 
             var pkkDatabase = new ProsesKaliteKontrolFormDatabase(UretimCalismaVeritabani);
 

@@ -91,7 +91,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
 
             // The control-unit filter is always null here; formId is the only filter that the
             // other date searches lack.
-            return db.ProsesKalitekOntrolFormUretimAra(formId, baslangicTarihi, bitisTarihi, firmaNo, uretimNo, null, belgeNo, ozelKod, cariKod, siparisNo, projeKodu, dokumanIzlemeNo, uretimDurumlari);
+            return db.ProsesKaliteKontrolFormUretimAra(formId, baslangicTarihi, bitisTarihi, firmaNo, uretimNo, null, belgeNo, ozelKod, cariKod, siparisNo, projeKodu, dokumanIzlemeNo, uretimDurumlari);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
