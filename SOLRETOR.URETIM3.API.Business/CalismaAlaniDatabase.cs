@@ -35,9 +35,7 @@ namespace SOLRETOR.URETIM3.API.Business
         public string MasterCalismaAlaniAl()
         {
             // The catalog comes from the master connection string itself, so no query is run.
-            var bdrSTmsSqlConnection = new SqlConnectionStringBuilder(SOLRETORUretim3_CS);
-
-            return bdrSTmsSqlConnection.InitialCatalog;
+            return new SqlConnectionStringBuilder(SOLRETORUretim3_CS).InitialCatalog;
         }
     }
 }
