@@ -71,9 +71,9 @@ namespace SOLRETOR.URETIM3.API.Controllers
                     result.Wait();
                     using var response = result.Result;
                     
-                    if(result.Result.StatusCode != System.Net.HttpStatusCode.OK)
+                    if(response.StatusCode != System.Net.HttpStatusCode.OK)
                     {
-                        var hata = "Hata Kodu: " + (int)result.Result.StatusCode + " - " + result.Result.StatusCode.ToString();
+                        var hata = "Hata Kodu: " + (int)response.StatusCode + " - " + response.StatusCode.ToString();
                         hata += Environment.NewLine + "URL: " + wh.Url;
                         hata += Environment.NewLine + "Response: ";
                         if(!string.IsNullOrWhiteSpace(wh.Token))

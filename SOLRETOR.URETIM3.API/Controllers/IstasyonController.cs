@@ -48,9 +48,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
 
             var db = new IstasyonDatabase(this.Veritabani());
 
-            var istasyonlar = db.IstasyonOperasyonlari(this.KullaniciId(), firmaNo, id, uretimId, projeId, cariKod, durumlar);
-
-            return istasyonlar;
+            return db.IstasyonOperasyonlari(this.KullaniciId(), firmaNo, id, uretimId, projeId, cariKod, durumlar);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

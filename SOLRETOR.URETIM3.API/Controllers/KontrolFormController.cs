@@ -24,11 +24,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
         {
             var db = new KontrolFormDatabase(this.Veritabani());
 
-            var kontrolForm = db.FirstOrDefault(modul, formId, referansId);
-
-            if (kontrolForm != null) return kontrolForm;
-
-            else return null;
+            return db.FirstOrDefault(modul, formId, referansId);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -44,7 +40,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
             var paketlemeDb = new PaketlemeDatabase(this.Veritabani());
             var uretimDb = new UretimDatabase(this.Veritabani());
 
-            var uretimVm = new KontrolFormViewModel
+            var kontrolFormVm = new KontrolFormViewModel
             {
                 Modul = modul,
                 ReferansId = referans
@@ -56,11 +52,11 @@ namespace SOLRETOR.URETIM3.API.Controllers
 
                 if (siparis == null) return null;
 
-                uretimVm.SiparisNumarasi = siparis.SiparisNumarasi;
-                uretimVm.SiparisBelgeNumarasi = siparis.BelgeNumarasi;
-                uretimVm.SiparisTarihi = siparis.SiparisTarihi;
-                uretimVm.SiparisFirmasi = siparis.Cari;
-                uretimVm.SiparisAciklamasi = siparis.Aciklama;
+                kontrolFormVm.SiparisNumarasi = siparis.SiparisNumarasi;
+                kontrolFormVm.SiparisBelgeNumarasi = siparis.BelgeNumarasi;
+                kontrolFormVm.SiparisTarihi = siparis.SiparisTarihi;
+                kontrolFormVm.SiparisFirmasi = siparis.Cari;
+                kontrolFormVm.SiparisAciklamasi = siparis.Aciklama;
             }
             else if (modul == KontrolFormModul.Uretim || modul == KontrolFormModul.UretimPaketleme)
             {
@@ -68,11 +64,11 @@ namespace SOLRETOR.URETIM3.API.Controllers
 
                 if (uretim == null) return null;
 
-                uretimVm.SiparisNumarasi = uretim.UretimNumarasi;
-                uretimVm.SiparisBelgeNumarasi = uretim.BelgeNumarasi;
-                uretimVm.SiparisTarihi = uretim.TerminTarihi;
-                uretimVm.SiparisFirmasi = uretim.CariKod + " - " + uretim.CariUnvan;
-                uretimVm.SiparisAciklamasi = uretim.Aciklama;
+                kontrolFormVm.SiparisNumarasi = uretim.UretimNumarasi;
+                kontrolFormVm.SiparisBelgeNumarasi = uretim.BelgeNumarasi;
+                kontrolFormVm.SiparisTarihi = uretim.TerminTarihi;
+                kontrolFormVm.SiparisFirmasi = uretim.CariKod + " - " + uretim.CariUnvan;
+                kontrolFormVm.SiparisAciklamasi = uretim.Aciklama;
             }
             else
             {
@@ -82,19 +78,19 @@ namespace SOLRETOR.URETIM3.API.Controllers
 
             if (modul == KontrolFormModul.Siparis)
             {
-                uretimVm.SevkListesi.AddRange(kontrolSevkDb.SiparisIleSevkBilgileriAl(referans, tur));
+                kontrolFormVm.SevkListesi.AddRange(kontrolSevkDb.SiparisIleSevkBilgileriAl(referans, tur));
             }
             else if (modul == KontrolFormModul.Uretim)
             {
-                uretimVm.SevkListesi.AddRange(kontrolSevkDb.UretimIleSevkBilgileriAl(referans, tur));
+                kontrolFormVm.SevkListesi.AddRange(kontrolSevkDb.UretimIleSevkBilgileriAl(referans, tur));
             }
             else if (modul == KontrolFormModul.SiparisPaketleme)
             {
-                uretimVm.PaketListesi.AddRange(paketlemeDb.ProjeyeTanimliPaketleriAl(referans));
+                kontrolFormVm.PaketListesi.AddRange(paketlemeDb.ProjeyeTanimliPaketleriAl(referans));
             }
             else if (modul == KontrolFormModul.UretimPaketleme)
             {
-                uretimVm.PaketListesi.AddRange(paketlemeDb.UretimeTanimliPaketleriAl(referans));
+                kontrolFormVm.PaketListesi.AddRange(paketlemeDb.UretimeTanimliPaketleriAl(referans));
             }
             else
             {
@@ -102,7 +98,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
                     string.Format("{0} desteklenmeyen bir türdür", modul));
             }
 
-            return uretimVm;
+            return kontrolFormVm;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -117,8 +113,8 @@ namespace SOLRETOR.URETIM3.API.Controllers
 
                 if (kontrolForm.Modul == KontrolFormModul.Siparis)
                 {
-                    var var = kontrolFormDb.FirstOrDefault(KontrolFormModul.Siparis, kontrolForm.FormTanimId, kontrolForm.ReferansId);
-                    if (var != null)
+                    var kayitliForm = kontrolFormDb.FirstOrDefault(KontrolFormModul.Siparis, kontrolForm.FormTanimId, kontrolForm.ReferansId);
+                    if (kayitliForm != null)
                     {
                         return StatusCode(400, new { Error = "Söz konusu sipariş için zaten kayıtlı bir kontrol formu vardır." });
                     }

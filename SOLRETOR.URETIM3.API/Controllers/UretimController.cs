@@ -34,8 +34,8 @@ namespace SOLRETOR.URETIM3.API.Controllers
         {
             UretimDatabase db = new UretimDatabase(this.Veritabani()); 
            
-            // A missing operasyonlariDahilEt is treated as false, so only the first operation of
-            // each order is returned unless the caller asks for all.
+            // A missing operasyonlariDahilEt is treated as false, so the orders come without their
+            // operations unless the caller asks for them.
             return db.Uretimler(firmaNo, operasyonlariDahilEt ?? false);
         }
 
@@ -96,7 +96,7 @@ namespace SOLRETOR.URETIM3.API.Controllers
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [HttpGet("tarih/{baslangicTarihi}/{bitisTarihi}")]
-        public ActionResult<IEnumerable<Uretim>> Get2(
+        public ActionResult<IEnumerable<Uretim>> TarihIleUretimler(
             DateTime baslangicTarihi,
             DateTime bitisTarihi,
             [FromQuery] int? firmaNo,
