@@ -14,7 +14,7 @@ namespace SOLRETOR.URETIM3.API.Core.Entity
         /// <summary>
         /// [LOGICALREF ] [int] IDENTITY(1001,1) NOT NULL,
         /// </summary>
-        [Column("LOGICALREF ")]
+        [Column("LOGICALREF")]
         [AutoIncrement]
         [Key]
         public int Id { get; set; }
